@@ -139,7 +139,7 @@ public class BattleController : MonoBehaviour
     void Update()
     {
         Task_today = DateTime.Now;//获取当前时间
-        PlayeData.SetTimeTaskNowData(today.ToString());
+        PlayeData.SetTimeTaskNowData(Task_today.ToString());
         today = DateTime.Now;//获取当前时间
         PlayeData.SetTimeNowData(today.ToString());
         // The player is snapped to the level's spawn point once per level load. Initialization
@@ -388,8 +388,8 @@ public class BattleController : MonoBehaviour
 
     /// <summary>
     /// Progress slots: type 0 feeds slots 0 and 6, 2 feeds 2 and 4, 3 feeds 3 and 5, 1 feeds 1, and
-    /// 7 adds GoldNum to 7. A slot holding 999999 is never changed. A mirrored slot takes the
-    /// primary slot's new value, not its own value + 1. Other types change nothing but still save.
+    /// 7 adds GoldNum to 7. A slot holding 999999 is never changed. Each slot counts its own value
+    /// + 1. Other types change nothing but still save.
     /// </summary>
     public void RefreshTaskTager(int Type,int GoldNum=0)
     {
@@ -404,7 +404,7 @@ public class BattleController : MonoBehaviour
             }
             if (taskData[6] != 999999)
             {
-                taskData[6] = TaskTarget0;
+                taskData[6] += 1;
             }
         }
         else if (Type == 1)
@@ -427,7 +427,7 @@ public class BattleController : MonoBehaviour
             } 
             if (taskData[4] != 999999)
             {
-                taskData[4] = TaskTarget2;
+                taskData[4] += 1;
             }
         }
         else if(Type==3)
@@ -440,7 +440,7 @@ public class BattleController : MonoBehaviour
             }
             if (taskData[5] != 999999)
             {
-                taskData[5] = TaskTarget3;
+                taskData[5] += 1;
             }
         }
         else if (Type == 7)

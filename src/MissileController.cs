@@ -80,6 +80,7 @@ public class MissileController : MonoBehaviour, IControl
         loadMissule = true;
         SniperAttack = false;
         BlastEffect.SetActive(false);
+        BlastEffect.GetComponent<MissileBlast>().Type = 0;
     }
     
 

@@ -854,6 +854,7 @@ public class UIMainPanel : MonoBehaviour {
     /// </summary>
     public void OnInternalPurchase()
     {
+        IAPManager.Instance.Buy(InternalPurchaseCallback);
     }
     private void InternalPurchaseCallback()
     {

@@ -1,0 +1,8 @@
+/// <summary>
+/// 对象池物体：取出时调用Spawn，回收时调用UnSpwan
+/// </summary>
+public interface IControl
+{
+    void Spawn();
+    void UnSpwan();
+}

@@ -1,0 +1,27 @@
+// Stand-in for the A* pathfinding agent: walks straight at its destination setter's target on the ground plane.
+using UnityEngine;
+
+namespace Pathfinding
+{
+    public class AIPath : MonoBehaviour
+    {
+        public float maxSpeed = 1f;
+
+        private void Update()
+        {
+            AIDestinationSetter setter = GetComponent<AIDestinationSetter>();
+            if (!enabled || setter == null || !setter.enabled || setter.target == null)
+            {
+                return;
+            }
+            Vector3 position = transform.position;
+            Vector3 goal = setter.target.position;
+            goal.y = position.y;
+            if (Vector3.Distance(position, goal) > 1e-5f)
+            {
+                transform.rotation = Quaternion.LookRotation(goal - position);
+            }
+            transform.position = Vector3.MoveTowards(position, goal, maxSpeed * Time.deltaTime);
+        }
+    }
+}
