@@ -400,7 +400,7 @@ public class GameHost
         main.CopyBut = Btn(t, main, "OnOpenCopy");
         Btn(t, main, "OnVideo");
         Btn(t, main, "OnSet");
-        Btn(t, main, "OnOpenTask");
+        main.tanhao = Obj("tanhao", Btn(t, main, "OnOpenTask").transform, false);
         Btn(t, main, "OnInternalPurchase");
         main.Play = Btn(t, main, "OnPlay").gameObject;
         main.Existence = Obj("Existence", t, false);
@@ -412,7 +412,6 @@ public class GameHost
         main.NoviceGuideObj_1 = Obj("NoviceGuideObj_1", main.LevelDisplayObj.transform, false);
         main.NoviceGuide = LevelDisplays(main.NoviceGuideObj.transform, 5);
         main.NoviceGuide_1 = LevelDisplays(main.NoviceGuideObj_1.transform, 6);
-        main.tanhao = Obj("tanhao", Btn(t, null, "TaskDot").transform, false);
         Fill(main);
         return panel;
     }
@@ -678,6 +677,7 @@ public class GameHost
     private GameObject BuildPlayer()
     {
         GameObject go = Body("Player", "Player", 0);
+        go.transform.position = new Vector3(0, 2.7f, 0);
         go.AddComponent<Health>().type = 1;
         PlayerController pc = go.AddComponent<PlayerController>();
         pc.animator = go.GetComponent<Animator>();
@@ -851,6 +851,7 @@ public class GameHost
                 GameObject pillar = Child("GoldenPillar", rewardLevel.transform, p);
                 Box(pillar, new Vector3(1, 10, 1), true);
                 pillar.AddComponent<Health>().Hp = 1;
+                rewardLevel.GoldenPillar.Add(pillar);
                 GoldenPillar golden = pillar.AddComponent<GoldenPillar>();
                 golden.Effect = Child("Effect", pillar.transform, false);
                 golden.Effect.AddComponent<RewardGold>().ps = golden.Effect.AddComponent<ParticleSystem>();
@@ -945,7 +946,7 @@ public class GameHost
     private static BossPlane Zone(GameObject brush)
     {
         GameObject go = Child("BossPlane", brush.transform);
-        Box(go, new Vector3(6, 6, 4), true);
+        Box(go, new Vector3(14, 6, 4), true);
         return go.AddComponent<BossPlane>();
     }
 
