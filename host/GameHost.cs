@@ -215,7 +215,8 @@ public class GameHost
         Image image = t.GetComponent<Image>();
         if (button != null)
         {
-            lines.Add("[" + path + (button.interactable ? "]" : " - off]"));
+            string sprite = image != null && image.sprite != null ? " " + image.sprite.name : "";
+            lines.Add("[" + path + sprite + (button.interactable ? "]" : " - off]"));
         }
         else if (text != null)
         {
@@ -642,7 +643,7 @@ public class GameHost
         });
         Resources.Register("UI/CriticalHit", () => Plain("CriticalHit").AddComponent<CriticalHit>().gameObject);
         Resources.Register("UI/JoinTips", () => Plain("JoinTips").AddComponent<JoinTips>().gameObject);
-        Resources.Register("UI/FailEffect", () => Obj("FailEffect", null, true));
+        Resources.Register("UI/FailEffect", () => Obj("FailEffect", null, true).AddComponent<Image>().gameObject);
         Resources.Register("Effect/Nova", () => Plain("Nova"));
         Resources.Register("Turret/Turret", BuildTurret);
         Resources.Register("Skill/ButClick/UAV", () =>
@@ -747,7 +748,7 @@ public class GameHost
         enemy.Type = type;
         enemy.EnemyGroup = group;
         enemy.SeekNumber = seek;
-        enemy.AttackNumber = type == 3 ? 8 : 1.8f;
+        enemy.AttackNumber = type == 3 ? 6 : 1.8f;
         enemy.animator = go.GetComponent<Animator>();
         enemy.Dor = Child("Dor", go.transform, new Vector3(0, 1, 0.6f)).transform;
         enemy.Mat = Skin("Mat", go.transform);
@@ -829,7 +830,7 @@ public class GameHost
         {
             level.Type = 3;
             level.BossPos = Child("BossPos", root.transform).transform;
-            foreach (Vector3 p in new[] { new Vector3(-5, 2.7f, 18), new Vector3(5, 2.7f, 18), new Vector3(0, 2.7f, 22), new Vector3(0, 2.7f, 14) })
+            foreach (Vector3 p in new[] { new Vector3(-3, 2.7f, 15), new Vector3(3, 2.7f, 15), new Vector3(0, 2.7f, 17), new Vector3(0, 2.7f, 13) })
             {
                 Child("Point", level.BossPos, p);
             }
@@ -838,7 +839,7 @@ public class GameHost
             plane.Boss = BuildBoss();
             plane.Boss.SetActive(false);
             plane.Boss.transform.SetParent(root.transform, false);
-            plane.Boss.transform.localPosition = new Vector3(0, 2.7f, 18);
+            plane.Boss.transform.localPosition = new Vector3(0, 2.7f, 15);
             plane.EffectBoss = Child("EffectBoss", root.transform, false);
             plane.Door = Child("Door", root.transform, new Vector3(0, 0, 8), false).transform;
         }
