@@ -45,41 +45,11 @@ namespace UnityEngine
         // Calls the named method (public or private, no parameter) after time seconds of scaled time.
         public void Invoke(string methodName, float time)
         {
-            Engine.AddInvoke(this, methodName, time, 0f);
+            Engine.AddInvoke(this, methodName, time);
         }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
         // Runs the routine at once up to its first yield, then on in each frame's coroutine phase.
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
-        }
     }
 
     public sealed class Coroutine

@@ -14,7 +14,6 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public string Method;
             public double Due;
-            public float Rate;
             public bool Done;
         }
 
@@ -78,30 +77,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
             if (Lifecycle.Find(owner.GetType(), method) == null)
             {
                 Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + method + " couldn't be called.");
                 return;
             }
-            invokes.Add(new InvokeEntry { Owner = owner, Method = method, Due = Now + delay, Rate = rate });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
-        {
-            foreach (InvokeEntry entry in invokes)
-            {
-                if (entry.Owner == owner && (method == null || entry.Method == method))
-                {
-                    entry.Done = true;
-                }
-            }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(entry => !entry.Done && entry.Owner == owner && entry.Method == method);
+            invokes.Add(new InvokeEntry { Owner = owner, Method = method, Due = Now + delay });
         }
 
         // Timers run on scaled time as long as their script is not destroyed.
@@ -122,14 +105,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (entry.Rate > 0f)
-                {
-                    entry.Due += entry.Rate;
-                }
-                else
-                {
-                    entry.Done = true;
-                }
+                entry.Done = true;
                 Lifecycle.Call(entry.Owner, entry.Method, null);
             }
             invokes.RemoveAll(entry => entry.Done);

@@ -71,8 +71,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public T GetComponent<T>()
         {
             foreach (Component component in components)
@@ -255,11 +253,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return All.FindAll(go => go.InScene && go.tag == tag).ToArray();
-        }
     }
 
     public class Component : Object
@@ -291,8 +284,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool CompareTag(string tag) => owner.tag == tag;
 
         public T GetComponent<T>() => owner.GetComponent<T>();
 

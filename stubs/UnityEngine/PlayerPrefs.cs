@@ -62,16 +62,9 @@ namespace UnityEngine
             values[key] = value ?? "";
         }
 
-        public static bool HasKey(string key) => values.ContainsKey(key);
-
         public static void DeleteKey(string key)
         {
             values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
         }
 
         public static void Save()
