@@ -109,8 +109,7 @@ public class GameHost
 
     private void Tap(string path, int n, TextWriter output)
     {
-        List<GameObject> matches = Engine.SceneObjects.Where(o => o.activeInHierarchy && PathOf(o).EndsWith(path)
-            && (PathOf(o) == path || PathOf(o).EndsWith("/" + path))).ToList();
+        List<GameObject> matches = Engine.SceneObjects.Where(o => o.activeInHierarchy && ("/" + PathOf(o)).EndsWith("/" + path)).ToList();
         if (matches.Count < n)
         {
             output.WriteLine("? no active " + path);
@@ -265,7 +264,9 @@ public class GameHost
             MasterBoss boss = enemies.Select(e => e.GetComponent<MasterBoss>()).FirstOrDefault(b => b != null);
             if (boss != null)
             {
+                Vector3 b = boss.transform.position;
                 s.Append(" boss hp ").Append(boss.GetComponent<Health>().Hp);
+                s.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:F1}, {1:F1})", b.x, b.z));
             }
         }
         List<GameObject> team = battle.TeammateList.Where(t => t != null).ToList();
@@ -684,7 +685,7 @@ public class GameHost
         pc.animator = go.GetComponent<Animator>();
         pc.moveSpeed = 150;
         pc.Pos = Child("Pos", go.transform).transform;
-        pc.Dor = Child("Dor", go.transform, new Vector3(0, 1, 0.6f)).transform;
+        pc.Dor = Child("Dor", go.transform, new Vector3(0, 0.6f, 0.6f)).transform;
         pc.Mat = Skin("Mat", go.transform);
         pc.Clothes = Children("Clothes", 2, go.transform);
         pc.ArmsObj = Children("Arms", 5, go.transform);
@@ -713,7 +714,7 @@ public class GameHost
         teammate.hero = hero;
         teammate.animator = go.GetComponent<Animator>();
         teammate.speed = 1;
-        teammate.Dor = Child("Dor", go.transform, new Vector3(0, 1, 0.6f)).transform;
+        teammate.Dor = Child("Dor", go.transform, new Vector3(0, 0.6f, 0.6f)).transform;
         teammate.Mat = Skin("Mat", go.transform);
         teammate.Clothes = Children("Clothes", 2, go.transform);
         teammate.ArmsObj = Children("Arms", 5, go.transform);
@@ -750,7 +751,7 @@ public class GameHost
         enemy.SeekNumber = seek;
         enemy.AttackNumber = type == 3 ? 6 : 1.8f;
         enemy.animator = go.GetComponent<Animator>();
-        enemy.Dor = Child("Dor", go.transform, new Vector3(0, 1, 0.6f)).transform;
+        enemy.Dor = Child("Dor", go.transform, new Vector3(0, 0.6f, 0.6f)).transform;
         enemy.Mat = Skin("Mat", go.transform);
         enemy.animator.AddEvent("EnemyState", 2, "EnemyAttack", 1);
         enemy.animator.AddEvent("EnemyState", 4, "AttackPistol", 0);
