@@ -642,10 +642,10 @@ public class GameHost
             }
             return go;
         });
-        Resources.Register("UI/CriticalHit", () => Plain("CriticalHit").AddComponent<CriticalHit>().gameObject);
-        Resources.Register("UI/JoinTips", () => Plain("JoinTips").AddComponent<JoinTips>().gameObject);
-        Resources.Register("UI/FailEffect", () => Obj("FailEffect", null, true).AddComponent<Image>().gameObject);
-        Resources.Register("Effect/Nova", () => Plain("Nova"));
+        Resources.Register("UI/CriticalHit", () => new GameObject("CriticalHit").AddComponent<CriticalHit>().gameObject);
+        Resources.Register("UI/JoinTips", () => new GameObject("JoinTips").AddComponent<JoinTips>().gameObject);
+        Resources.Register("UI/FailEffect", () => Obj("FailEffect", null, true));
+        Resources.Register("Effect/Nova", () => new GameObject("Nova"));
         Resources.Register("Turret/Turret", BuildTurret);
         Resources.Register("Skill/ButClick/UAV", () =>
         {
@@ -954,11 +954,6 @@ public class GameHost
 
     //==================================== 工具 ====================================
 
-    private static GameObject Plain(string name)
-    {
-        return new GameObject(name);
-    }
-
     private static GameObject Child(string name, Transform parent, Vector3 local = default, bool active = true)
     {
         GameObject go = new GameObject(name);
@@ -1057,8 +1052,8 @@ public class GameHost
         return panel;
     }
 
-    // UI 物体：每个都放在不同的位置，按钮不会重叠
-    private GameObject Obj(string name, Transform parent, bool active)
+    // UI 物体：每个都放在不同的位置，按钮不会重叠；面板之下的物体默认带一个 Image
+    private GameObject Obj(string name, Transform parent, bool active, bool image = true)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent, false);
@@ -1067,7 +1062,7 @@ public class GameHost
         rect.position = new Vector3(nextX, 0, 0);
         rect.sizeDelta = new Vector2(80, 80);
         go.SetActive(active);
-        if (parent != null && parent != canvas)
+        if (image && parent != canvas)
         {
             go.AddComponent<Image>();
         }
@@ -1076,9 +1071,7 @@ public class GameHost
 
     private Text Txt(string name, Transform parent)
     {
-        GameObject go = Obj(name, parent, true);
-        UnityEngine.Object.DestroyImmediate(go.GetComponent<Image>());
-        return go.AddComponent<Text>();
+        return Obj(name, parent, true, false).AddComponent<Text>();
     }
 
     private Image Img(string name, Transform parent)
