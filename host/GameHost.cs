@@ -66,8 +66,8 @@ public class GameHost
             switch (words[0])
             {
                 case "tap":
-                    Tap(words[1], words.Length > 2 ? int.Parse(words[2]) : 1, output);
-                    Frames(FrameTime);
+                    int n = words.Length > 2 ? int.Parse(words[2]) : 1;
+                    Engine.Step(FrameTime, () => Tap(words[1], n, output));
                     break;
                 case "move":
                     joystick.Hold(new Vector2(Number(words[1]), Number(words[2])));

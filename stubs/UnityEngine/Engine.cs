@@ -33,10 +33,17 @@ namespace UnityEngine
         // Live scene objects (not destroyed, not prefabs) in creation order.
         public static IEnumerable<GameObject> SceneObjects => GameObject.All.Where(go => !go.destroyed && !go.IsAsset).ToArray();
 
-        public static void Step(float dt)
+        // input, if given, is the frame's touch: it comes after the Starts, as the event system's does, and
+        // what it enables starts before this frame's updates.
+        public static void Step(float dt, Action input = null)
         {
             Time.Advance(dt);
             RunStarts();
+            if (input != null)
+            {
+                input();
+                RunStarts();
+            }
             Broadcast("FixedUpdate");
             RunPhysics();
             Broadcast("Update");

@@ -38,11 +38,19 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
+        // A listener that throws is logged and the others still run, as in Unity.
         public void Invoke()
         {
             foreach (Delegate listener in listeners.ToArray())
             {
-                ((UnityAction)listener)();
+                try
+                {
+                    ((UnityAction)listener)();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
             }
         }
     }
