@@ -9,6 +9,7 @@ public class TaskPanel : MonoBehaviour
 {
     public List<TaskObj> TaskObjList;
     public Text TimeTxt;//剩余时间
+    private bool IsOpened;
 
     private void OnEnable()
     {
@@ -38,7 +39,13 @@ public class TaskPanel : MonoBehaviour
         for (int i = 0; i < TaskObjList.Count; i++)
         {
             TaskObjList[i].ID = int.Parse(PlayeData.GetTaskIDData()[i]);
+            //再次打开时Start不会再运行，重新刷新任务显示
+            if (IsOpened)
+            {
+                TaskObjList[i].gameObject.SendMessage("Start");
+            }
         }
+        IsOpened = true;
     }
 
     void Update()

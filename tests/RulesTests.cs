@@ -1,6 +1,7 @@
 using UnityEngine;
 
 /// <summary>Classes without a scene, tested in-process.</summary>
+[Collection("PlayerPrefs")]
 public class RulesTests
 {
     [Fact]
