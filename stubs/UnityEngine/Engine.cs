@@ -310,10 +310,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
-        public static float unscaledDeltaTime { get; private set; }
-
-        public static float time { get; private set; }
-
         public static float unscaledTime { get; private set; }
 
         // Unscaled time stepped so far (the stand-in has no wall clock).
@@ -325,10 +321,8 @@ namespace UnityEngine
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             Engine.Now += deltaTime;
-            time = (float)Engine.Now;
             unscaledNow += dt;
             unscaledTime = (float)unscaledNow;
             frameCount++;

@@ -64,8 +64,6 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
 
-        public Vector3 right => rotation * Vector3.right;
-
         public Vector3 up => rotation * Vector3.up;
 
         public Transform parent
@@ -184,7 +182,7 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
-    // Flat 2-D UI rectangle: sizeDelta around the position, anchoredPosition is the local x and y.
+    // Flat 2-D UI rectangle: sizeDelta around the position.
     public class RectTransform : Transform
     {
         internal RectTransform()
@@ -192,12 +190,6 @@ namespace UnityEngine
         }
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(localPosition.x, localPosition.y);
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
 
         // Bottom-left, top-left, top-right, bottom-right.
         public void GetWorldCorners(Vector3[] fourCornersArray)
