@@ -26,6 +26,12 @@ public class TaskPanel : MonoBehaviour
             }
             PlayeData.SetTaskIDData(ids);
             PlayeData.SetTaskTargetData(new int[8]);
+            //新任务从头开始：关掉旧任务的完成与广告按钮
+            foreach (TaskObj task in TaskObjList)
+            {
+                task.Complete.interactable = false;
+                task.Ads.SetActive(false);
+            }
             //重新开始一天的倒计时，倒计时已结束时协程也已结束
             bool IsEnd = battle.IsTaskRefresh;
             battle.ResetTimeTask();

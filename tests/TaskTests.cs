@@ -75,14 +75,23 @@ public class TaskTests
     }
 
     [Fact]
-    public void ADayRunOutWhileAwayDrawsNewTasks()
+    public void ADayRunningOutDrawsNewTasksWithTheirButtonsOff()
     {
-        using HostSession host = new HostSession(Save + ";TaskIDData=s:0|1|3;TaskTargetData=s:5|0|0|2|0|0|5|0;TimeTaskCountDownData=f:3600;TimeTaskNowData=s:" + Ago(120));
+        // After a minute away about 15 s of the day are left; task 1 (one boss) is done.
+        using HostSession host = new HostSession(Save + ";Gold=i:1000;TaskIDData=s:0|1|3;TaskTargetData=s:5|999999|0|2|0|0|5|0;TimeTaskCountDownData=f:75;TimeTaskNowData=s:" + Ago(1));
         host.Send("wait 3");
+        OpenTasks(host);
+        Assert.Contains("[Task1/OnAdsRevenue]", host.Screen);
+        host.Send("tap TaskPanel/OnClose");
+        host.Send("wait 15");
         // The clock shows the new day from the countdown's next tick.
         OpenTasks(host, 1.5);
         Assert.Contains("TimeTxt: 23:59", host.Screen);
         Assert.Equal(3, host.Screen.Split('\n').Count(l => l.Contains("/ProgressNum: 0/")));
+        Assert.Contains("[Task1/OnComplete - off]", host.Screen);
+        Assert.DoesNotContain("OnAdsRevenue", host.Screen);
+        host.Send("tap Task1/OnComplete");
+        Assert.Contains("GoldNum: 1000", host.Screen);
         Dictionary<string, string> saved = host.Quit();
         Assert.NotEqual("0|1|3", saved["TaskIDData"]);
         Assert.Equal("0|0|0|0|0|0|0|0", saved["TaskTargetData"]);
