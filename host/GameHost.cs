@@ -809,7 +809,8 @@ public class GameHost
         go.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         Turret turret = go.AddComponent<Turret>();
         turret.Barrel = Child("Barrel", go.transform).transform;
-        turret.Dor = Child("Dor", turret.Barrel, new Vector3(0, 10, 0)).transform;
+        // 枪口在炮塔缩放到 0.8 后离地 0.6，与角色的枪口同高
+        turret.Dor = Child("Dor", turret.Barrel, new Vector3(0, 0.75f, 0)).transform;
         turret.MachineGunTowerAudio = Child("MachineGunTowerAudio", go.transform).AddComponent<AudioSource>();
         return go;
     }

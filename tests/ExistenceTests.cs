@@ -87,9 +87,22 @@ public class ExistenceTests
         Assert.EndsWith($"teammates 1 [1/w{first + 1}]", host.World);
     }
 
-    [Fact]
-    public void TheTurretFiresAndIsOfferedTwiceAtMost()
+    /// <summary>Kills in the six seconds after the skill picked at the first skill panel.</summary>
+    private static int KillsAfterPick(int skill)
     {
+        // Seed 1 offers the turret (4) and the critical hit (5), which first changes nothing. An
+        // enemy has 89 hp: one turret bullet kills it, the player needs two shots.
+        using HostSession host = Play("Level=i:43;NextLevelNum=i:42;ExistenceNum=i:1;NoviceGuide=i:3;Gold=i:1000;AttackLevel=i:27;AttackNumber=i:200;CharacterLevel=i:1;SkillUnlockerNum=i:6", 1);
+        host.WaitFor("== SkillPanel", 20);
+        Choose(host, skill);
+        host.Send("wait 6");
+        return int.Parse(host.Quit()["TaskTargetData"].Split('|')[0]);
+    }
+
+    [Fact]
+    public void TheTurretHurtsEnemiesAndIsOfferedTwiceAtMost()
+    {
+        Assert.True(KillsAfterPick(4) > KillsAfterPick(5));
         // Seed 5 offers the turret (4) in the first two panels.
         using HostSession host = Play(Save, 5);
         for (int panel = 0; panel < 4; panel++)
@@ -106,6 +119,20 @@ public class ExistenceTests
         }
         host.Quit();
         Assert.Contains("sound: MachineGunTowerAudio", host.Log);
+    }
+
+    [Fact]
+    public void GrenadesHurtAnEnemyThatReachedThePlayer()
+    {
+        // Seed 21 offers the grenade (12) first; its blast logs each hurt enemy.
+        using HostSession host = Play("Level=i:42;NextLevelNum=i:42;ExistenceNum=i:1;NoviceGuide=i:3;CharacterLevel=i:1;AttackLevel=i:10;AttackNumber=i:2000;SkillUnlockerNum=i:13", 21);
+        host.WaitFor("== SkillPanel", 20);
+        Choose(host, 12);
+        // The first grenade flies before the enemies arrive, the next ones at an enemy by the player.
+        host.WaitFor("nearest 1.0", 10);
+        host.Send("wait 10");
+        host.Quit();
+        Assert.True(host.Log.Split("伤害").Length > 2);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
-// Stand-in for the A* pathfinding agent: walks straight at its destination setter's target on the ground plane.
+// Stand-in for the A* pathfinding agent: walks straight at its destination setter's target on the ground plane
+// and, as an agent that reaches the end of its path, stops a small distance short of it.
 using UnityEngine;
 
 namespace Pathfinding
@@ -6,6 +7,7 @@ namespace Pathfinding
     public class AIPath : MonoBehaviour
     {
         public float maxSpeed = 1f;
+        private const float EndReachedDistance = 1f;
 
         private void Update()
         {
@@ -21,7 +23,8 @@ namespace Pathfinding
             {
                 transform.rotation = Quaternion.LookRotation(goal - position);
             }
-            transform.position = Vector3.MoveTowards(position, goal, maxSpeed * Time.deltaTime);
+            float step = System.Math.Min(maxSpeed * Time.deltaTime, Vector3.Distance(position, goal) - EndReachedDistance);
+            transform.position = Vector3.MoveTowards(position, goal, Mathf.Max(0, step));
         }
     }
 }
