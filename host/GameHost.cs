@@ -19,6 +19,9 @@ public class GameHost
     private const float FrameTime = 1f / 30f;
     private const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
+    // 盖住整个屏幕的图片的大小（界面物体都排在 x 轴上）
+    private static readonly Vector2 FullScreen = new Vector2(1e6f, 1e6f);
+
     private readonly List<GameObject> screens = new List<GameObject>();
     private Transform canvas;
     private ETCJoystick joystick;
@@ -124,17 +127,17 @@ public class GameHost
                 output.WriteLine("? " + path + " is off");
                 return;
             }
-            Vector2 point = target.transform.position;
-            foreach (GameObject other in Engine.SceneObjects.Where(o => o.activeInHierarchy && PanelOf(o) != PanelOf(target)))
+            // 触摸交给它下面最上层的图片，再交给那张图片或其父物体上的按钮
+            Image top = TopImage(canvas, target.transform.position, null);
+            Transform hit = top.transform;
+            while (hit.GetComponent<Button>() == null && hit.parent != null)
             {
-                foreach (ICanvasRaycastFilter filter in other.GetComponents<ICanvasRaycastFilter>())
-                {
-                    if (((Behaviour)filter).enabled && filter.IsRaycastLocationValid(point, null))
-                    {
-                        output.WriteLine("? " + path + " is covered by " + other.name);
-                        return;
-                    }
-                }
+                hit = hit.parent;
+            }
+            if (hit != target.transform)
+            {
+                output.WriteLine("? " + path + " is covered by " + top.name);
+                return;
             }
             button.onClick.Invoke();
             return;
@@ -150,6 +153,30 @@ public class GameHost
         }
     }
 
+    // 后画的图片盖住先画的；射线过滤器（引导的洞）在物体及其父物体上让触摸穿过
+    private static Image TopImage(Transform t, Vector2 point, Image top)
+    {
+        if (!t.gameObject.activeSelf)
+        {
+            return top;
+        }
+        Image image = t.GetComponent<Image>();
+        bool valid = image != null && image.enabled && image.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint(t as RectTransform, point, null);
+        for (Transform p = t; valid && p != null; p = p.parent)
+        {
+            valid = p.GetComponents<ICanvasRaycastFilter>().All(f => !((Behaviour)f).enabled || f.IsRaycastLocationValid(point, null));
+        }
+        if (valid)
+        {
+            top = image;
+        }
+        foreach (Transform child in t)
+        {
+            top = TopImage(child, point, top);
+        }
+        return top;
+    }
+
     private static string PathOf(GameObject go)
     {
         Transform t = go.transform;
@@ -160,16 +187,6 @@ public class GameHost
             path = t.name + "/" + path;
         }
         return path;
-    }
-
-    private Transform PanelOf(GameObject go)
-    {
-        Transform t = go.transform;
-        while (t.parent != null && t.parent != canvas)
-        {
-            t = t.parent;
-        }
-        return t;
     }
 
     //==================================== 屏幕 ====================================
@@ -415,6 +432,8 @@ public class GameHost
         main.NoviceGuide = LevelDisplays(main.NoviceGuideObj.transform, 5);
         main.NoviceGuide_1 = LevelDisplays(main.NoviceGuideObj_1.transform, 6);
         Fill(main);
+        // 升级特效停在按钮上，不挡触摸
+        main.LeveEffect.GetComponent<Image>().raycastTarget = false;
         return panel;
     }
 
@@ -445,6 +464,7 @@ public class GameHost
             win.UnlockListIcon.Add(Img("Icon" + i, win.CopyWin.transform));
         }
         win.CopyReward = Obj("CopyReward", t, false);
+        ((RectTransform)win.CopyReward.transform).sizeDelta = FullScreen;
         CopyReward flop = Add<CopyReward>(win.CopyReward);
         Transform ft = win.CopyReward.transform;
         Button[] cards = new Button[3];
@@ -546,9 +566,11 @@ public class GameHost
         {
             GameObject go = Obj(i.ToString(), panel.transform, true);
             CopyOpen open = Add<CopyOpen>(go);
-            Btn(go.transform, open, "OnOpneGame");
+            Button play = Btn(go.transform, open, "OnOpneGame");
             open.State = new List<GameObject> { Obj("Cleared", go.transform, false), Obj("Current", go.transform, false), Obj("Locked", go.transform, false) };
             Fill(open);
+            // 未解锁副本的遮罩盖在进入按钮上
+            open.Mesh.transform.position = play.transform.position;
         }
         Fill(copy);
         return panel;
@@ -558,6 +580,7 @@ public class GameHost
     {
         GameObject panel = Panel("NoviceGuidePanel", false);
         panel.AddComponent<Image>().material = Resources.Load<Material>("Material/Guide");
+        ((RectTransform)panel.transform).sizeDelta = FullScreen;
         RectGuidanceController guide = Add<RectGuidanceController>(panel);
         Transform main = ui.MainPanel.transform;
         guide.target_1 = new RectTransform[]
@@ -565,7 +588,7 @@ public class GameHost
             (RectTransform)main.Find("OnAddTeammate"),
             (RectTransform)main.Find("OnAddAttack"),
             (RectTransform)ui.CopyPanel.transform.Find("1/OnOpneGame"),
-            (RectTransform)main.Find("OnPlay")
+            (RectTransform)main.Find("OnAddAttack")
         };
         guide.TipsTxt = Txt("TipsTxt", panel.transform).gameObject;
         guide.EffeectPos = Obj("EffeectPos", panel.transform, true).transform;

@@ -38,6 +38,9 @@ public class DungeonTests
         {
             Assert.Contains(text, host.Screen);
         }
+        // A locked dungeon's cover takes the touch.
+        Assert.Contains("? 4/OnOpneGame is covered by Mesh", host.Send("tap 4/OnOpneGame"));
+        Assert.Contains("== CopyPanel", host.Screen);
         host.Send("tap 2/OnOpneGame");
         Assert.Contains("world: level 2 type 4 playing", host.World);
         host.Send("wait 1");
@@ -55,6 +58,10 @@ public class DungeonTests
         Assert.DoesNotContain("(CopyWin)", host.Screen);
         Assert.Contains("[CopyReward/Card_1/OnFlop(1) - off]", host.Send("wait 3.2"));
         Assert.Contains("[CopyReward/Card_1/OnFlop(1)]", host.Send("wait 0.3"));
+        foreach (string button in new[] { "WinPanel/OnVideo", "WinPanel/OnClose(0)" })
+        {
+            Assert.Contains("? " + button + " is covered by CopyReward", host.Send("tap " + button));
+        }
         host.Send("tap OnFlop(1)");
         int first = Number(host.Screen, "FlopGoldNumber_1");
         Assert.Contains(first, new[] { 1000, 3000, 5000 });

@@ -89,7 +89,7 @@ public class SettingsTests
     }
 
     [Fact]
-    public void LaterGuideStepsPointAtTheAttackThenTheDungeon()
+    public void LaterGuideStepsPointAtTheAttackThenTheDungeonThenTheAttackAgainAtLevelFive()
     {
         using HostSession host = new HostSession("Level=i:4;NextLevelNum=i:6;NoviceGuide=i:1;Gold=i:1000");
         host.Send("wait 3");
@@ -105,6 +105,25 @@ public class SettingsTests
         host.Send("tap CopyPanel/1/OnOpneGame");
         Assert.Contains("type 4 playing", host.World);
         Assert.Equal("3", host.Quit()["NoviceGuide"]);
+
+        using HostSession level5 = new HostSession("Level=i:4;NextLevelNum=i:6;NoviceGuide=i:3;Gold=i:1000");
+        level5.Send("wait 3");
+        level5.Send("tap OnPlay");
+        level5.Send("move 0 1 5");
+        level5.WaitFor("== WinPanel", 10);
+        level5.Send("tap OnClose(0)");
+        level5.WaitFor("== MainPanel", 5);
+        Assert.Contains("== NoviceGuidePanel", level5.Screen);
+        Assert.Contains("? OnPlay is covered by NoviceGuidePanel", level5.Send("tap OnPlay"));
+        for (int i = 0; i < 5; i++)
+        {
+            level5.Send("tap OnAddAttack");
+        }
+        Assert.DoesNotContain("== NoviceGuidePanel", level5.Screen);
+        level5.Send("tap OnPlay");
+        Assert.Contains("== BossPanel", level5.Screen);
+        Assert.DoesNotContain("== NoviceGuidePanel", level5.Screen);
+        Assert.Equal("4", level5.Quit()["NoviceGuide"]);
     }
 
     private sealed class PayingBilling : IAPManager

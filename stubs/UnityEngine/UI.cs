@@ -100,6 +100,9 @@ namespace UnityEngine.UI
 
         public float fillAmount { get; set; } = 1f;
 
+        // Whether a touch can land on it (the host's raycast skips it when off).
+        public bool raycastTarget { get; set; } = true;
+
         // A default material is made on first use.
         public Material material
         {
