@@ -706,7 +706,7 @@ public class GameHost
         go.AddComponent<Health>().type = 1;
         PlayerController pc = go.AddComponent<PlayerController>();
         pc.animator = go.GetComponent<Animator>();
-        pc.moveSpeed = 150;
+        pc.moveSpeed = 5;
         pc.Pos = Child("Pos", go.transform).transform;
         pc.Dor = Child("Dor", go.transform, new Vector3(0, 0.6f, 0.6f)).transform;
         pc.Mat = Skin("Mat", go.transform);

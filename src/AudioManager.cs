@@ -133,6 +133,7 @@ public class AudioManager : MonoBehaviour
         GameWinAudio.Stop();
         BossFlashAudio.Stop();
         LoadTeammate.Stop();
+        GoldAudio.Stop();
         LevelButAudio.Stop();
         Level.Stop();
     }

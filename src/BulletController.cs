@@ -126,6 +126,7 @@ public class BulletController : MonoBehaviour, IControl
             {
                 IsCollider = false;
                 DeleteSelf();
+                return;
             }
         }
 

@@ -51,6 +51,9 @@ public class CopyReward : MonoBehaviour
         Ads_1.SetActive(false);
         Ads_2.SetActive(false);
         Ads_3.SetActive(false);
+        Card_1.interactable = false;
+        Card_2.interactable = false;
+        Card_3.interactable = false;
         IsShuffleTheCards = true;
     }
     private void OnDisable()

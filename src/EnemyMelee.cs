@@ -215,7 +215,7 @@ public class EnemyMelee : MonoBehaviour
         }
         if (Type == 3)
         {
-            Vector3 LookPos = Targer.position;
+            Vector3 LookPos = AttackTarger.position;
             LookPos.y = transform.position.y;
             transform.LookAt(LookPos);
  

@@ -235,10 +235,9 @@ public class ExistenceLevel : MonoBehaviour
     }
     private void LoadTeammate()//加载队友
     {
-        AudioManager._instance.PlayLoadTeammateAudioClick();
-
         if (TeammatePos != null)
         {
+            AudioManager._instance.PlayLoadTeammateAudioClick();
             GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Player _1"));
             Vector3 pos = TeammatePos.position;
             pos.y = 3;
@@ -262,7 +261,7 @@ public class ExistenceLevel : MonoBehaviour
     {
         if (EnemyPos != null)
         {
-            if (PlayeData.GetExistenceNum() > 0)
+            if (PlayeData.GetExistenceNum() > 0 && Type != 1)
             {
                 if (WaveNum == 3)
                 {
@@ -274,7 +273,7 @@ public class ExistenceLevel : MonoBehaviour
                 EnemyNum = EnemyTypeNum[WaveNum - 1];
                 Enemy_Type = EnemyType[WaveNum - 1];
             }
-            if (PlayeData.GetExistenceNum() > 0)
+            if (PlayeData.GetExistenceNum() > 0 && Type != 1)
             {
                 if (EnemyNum == 0)
                 {
@@ -310,7 +309,7 @@ public class ExistenceLevel : MonoBehaviour
             if (EnemyNum > 0)
             {
                 EnemyNum -= 1;
-                if (PlayeData.GetExistenceNum() > 0)
+                if (PlayeData.GetExistenceNum() > 0 && Type != 1)
                 {
                     EnemyTypeNum[2] = EnemyNum;
                 }

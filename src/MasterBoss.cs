@@ -92,7 +92,7 @@ public class MasterBoss : MonoBehaviour
             }
         }
 
-        if (IsMoveSkill)
+        if (IsMoveSkill && Hp > 0)
         {
             currentState = FSMState.SkillMove;
             IsMoveSkill = false;
@@ -110,6 +110,7 @@ public class MasterBoss : MonoBehaviour
             }
             else
             {
+                currentState = FSMState.Dead;
                 UpdateDeadState();
                 UIManger._instance.ExistencePanel.GetComponent<ExistencePanel>().Progress.SetActive(false);
             }

@@ -64,7 +64,7 @@ public class PlayerController : MonoBehaviour
     {
         if (_instance == null)
         {
-            _instance = new PlayerController();
+            _instance = this;
         }
     }
 
@@ -199,7 +199,7 @@ public class PlayerController : MonoBehaviour
 
             PosAngles();
 
-            chController.SimpleMove(movement * Time.deltaTime);
+            chController.SimpleMove(movement);
         }
     }
 
@@ -629,7 +629,7 @@ public class PlayerController : MonoBehaviour
 
             if (pillar==null)
             {
-                return;
+                continue;
             }
 
             

@@ -221,7 +221,7 @@ public class SkillPanel : MonoBehaviour
                     //队员随机进行选择
                     for (int i = 0; i < BattleController._instance.TeammateList.Count; i++)
                     {
-                        BattleController._instance.TeammateList[i].GetComponent<Teammate>().ArmsType = SkillId + 1;
+                        BattleController._instance.TeammateList[Random.Range(0, BattleController._instance.TeammateList.Count)].GetComponent<Teammate>().ArmsType = SkillId + 1;
                         ChoiceTime = 1;
                         OnChoice.SetActive(false);
                         this.gameObject.SetActive(false);

@@ -50,7 +50,7 @@ public class UAVSkill : MonoBehaviour
            
         if (AttackTager != null)
         {
-            transform.DOLookAt(new Vector3(AttackTager.position.x, transform.position.y, transform.position.z),0.5f,AxisConstraint.None,null);
+            transform.DOLookAt(new Vector3(AttackTager.position.x, transform.position.y, AttackTager.position.z),0.5f,AxisConstraint.None,null);
             AttackInterval -= Time.deltaTime;
             if (AttackInterval <= 0)
             {
@@ -79,6 +79,7 @@ public class UAVSkill : MonoBehaviour
     {
         if (BattleController._instance.EnemyList == null)
             return;
+        AttackTager = null;
         // Find the closest enemy
         float distanceToClosestEnemy = Mathf.Infinity;
         for (int i = 0; i < BattleController._instance.EnemyList.Count; i++)

@@ -166,7 +166,7 @@ public class UIWinPanel : MonoBehaviour
         Demo.TopOnManager.Instance.showVideo(new vidoeScenes.CallBackHandler(OnVideoCellBack));
     }
     private void OnVideoCellBack() { 
-        if (RewardLevel._instance != null)
+        if (RewardLevel.IsRewardLevel)
         {
             if (RewardLevel.IsRewardLevel)
             {

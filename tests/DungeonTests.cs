@@ -49,6 +49,8 @@ public class DungeonTests
         PlayUntil(host, "Progress/ProgressNum: %");
         Assert.Contains("boss hp", host.World);
         PlayUntil(host, "== WinPanel");
+        // The total is refreshed by the panel's Update, a frame after it opens.
+        host.Send("wait 0.1");
         foreach (string text in new[] { "(CopyWin)", "(CopyWin/Icon0 8)", "RewardGold: 1000", "VideoGold: 3000", "GoldNumber: 1000" })
         {
             Assert.Contains(text, host.Screen);

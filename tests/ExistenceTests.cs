@@ -141,8 +141,8 @@ public class ExistenceTests
         // Seed 4 offers the speed skill (6) in the first panel.
         using HostSession host = Play(Save + ";SkillUnlockerNum=i:7", 4);
         host.WaitFor("== SkillPanel", 20);
-        Assert.Contains("speed 150 ", host.World);
+        Assert.Contains("speed 5 ", host.World);
         Choose(host, 6);
-        Assert.Contains("speed 180 ", host.World);
+        Assert.Contains("speed 6 ", host.World);
     }
 }
