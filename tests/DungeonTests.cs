@@ -105,4 +105,15 @@ public class DungeonTests
         Assert.Equal("2", saved["CopyNum"]);
         Assert.False(saved.ContainsKey("SkillUnlockerNum"));
     }
+
+    [Fact]
+    public void AfterTheExistenceLevelsADungeonStillEndsInItsBoss()
+    {
+        using HostSession host = new HostSession("Level=i:43;NextLevelNum=i:44;LevelDisplayIndex=i:7;ExistenceNum=i:1;NoviceGuide=i:3;CopyNum=i:2;AttackLevel=i:3400;AttackNumber=i:200");
+        host.Send("wait 3");
+        host.Send("tap OnOpenCopy");
+        host.Send("tap 1/OnOpneGame");
+        PlayUntil(host, "Progress/ProgressNum: %");
+        Assert.Contains("boss hp", host.World);
+    }
 }
