@@ -145,4 +145,22 @@ public class ExistenceTests
         Choose(host, 6);
         Assert.Contains("speed 6 ", host.World);
     }
+
+    [Fact]
+    public void TheDroneStopsShootingABossThatFlashedOutOfItsReach()
+    {
+        // Dungeon 3, seed 10: the drone (8) is offered first.
+        using HostSession host = new HostSession("Level=i:12;NextLevelNum=i:12;NoviceGuide=i:3;CopyNum=i:3;SkillUnlockerNum=i:9;CharacterLevel=i:2;AttackLevel=i:100;AttackNumber=i:200", 10);
+        host.Send("wait 3");
+        host.Send("tap OnOpenCopy");
+        host.Send("tap 3/OnOpneGame");
+        host.WaitFor("== SkillPanel", 20);
+        Choose(host, 8);
+        // The boss, the drone's target, flashes 18 away, out of the drone's reach (10) and the pistol's (8):
+        // a drone that kept its old target shot it on from there.
+        host.WaitFor("enemies 1 nearest 18.0 boss hp", 10);
+        string hp = System.Text.RegularExpressions.Regex.Match(host.Send("wait 1"), "boss hp \\d+ ").Value;
+        Assert.NotEmpty(hp);
+        Assert.Contains(hp, host.Send("wait 2"));
+    }
 }
