@@ -1,4 +1,4 @@
-/// <summary>The mended faults of BattleController.RefreshTaskTager and MissileController.Spawn.</summary>
+/// <summary>The mended faults of BattleController.RefreshTaskTager, MissileController.Spawn and EnemyMelee's aim.</summary>
 public class FaultTests
 {
     [Fact]
@@ -37,5 +37,21 @@ public class FaultTests
         Assert.Contains("weapon 4 ", host.World);
         Assert.Contains("enemies 1 ", host.World);
         host.WaitFor("WaveTxt: 3/3", 4);
+    }
+
+    [Fact]
+    public void ARangedEnemyAimsItsMissileAtTheTeammateItAttacks()
+    {
+        // Seed 12: wave 2's ranged enemy appears in range of the teammate walking in, so no path turns it; only its aim does.
+        using HostSession host = new HostSession("Level=i:6;NextLevelNum=i:12;LevelDisplayIndex=i:1;NoviceGuide=i:3;AttackNumber=i:100;AttackLevel=i:64;CharacterLevel=i:2", 12);
+        host.Send("wait 3");
+        host.Send("tap OnOpenCopy");
+        host.Send("tap 1/OnOpneGame");
+        host.WaitFor("== SkillPanel", 20);
+        Assert.Contains("hp 540 ", host.World);
+        Assert.EndsWith("teammates 1 [1/w0]", host.World);
+        host.Quit();
+        // Its missile hit the teammate (the only hurt so far); aimed at the far player it would miss.
+        Assert.Equal(2, host.Log.Split("vibrate").Length);
     }
 }
