@@ -6,7 +6,7 @@ public class AntitankGrenadeSkill : MonoBehaviour
     public GameObject AntitankGrenadeEffect;
     public Transform ParentObj;
     private bool IsBlast;
-    public Transform AttackTager;
+    public Transform AttackTarget;
     public MeshRenderer mesh;
     public GameObject Effetc;
     private float AttackNumber = 10;
@@ -39,16 +39,16 @@ public class AntitankGrenadeSkill : MonoBehaviour
             return;
         }
         UpdatePos();
-        if (IsStart == false && AttackTager!=null)
+        if (IsStart == false && AttackTarget!=null)
         {
-            Fire(ParentObj.position, AttackTager.position);
+            Fire(ParentObj.position, AttackTarget.position);
             IsStart = true;
         }
-        if (AttackTager != null)
+        if (AttackTarget != null)
         {
             Effetc.SetActive(true);
             mesh.enabled = true;
-            _stopPos = AttackTager.position;
+            _stopPos = AttackTarget.position;
         }
         else
         {
@@ -218,7 +218,7 @@ public class AntitankGrenadeSkill : MonoBehaviour
 
                     if (Vector3.Distance(BattleController._instance.EnemyList[i].transform.position, transform.position) < AttackNumber)
                     {
-                        AttackTager = BattleController._instance.EnemyList[i].transform;
+                        AttackTarget = BattleController._instance.EnemyList[i].transform;
 
                     }
                     minSqrDistance = sqrDistance;

@@ -103,7 +103,7 @@ public class BattleController : MonoBehaviour
         }
 
         // A task array of length 1 is treated as uninitialised and replaced with 8 slots, indices
-        // 0 to 7, as used by RefreshTaskTager.
+        // 0 to 7, as used by RefreshTaskTarget.
         if (PlayeData.GetTaskTargetData().Length == 1)
         {
             PlayeData.SetTaskTargetData(new int[8]);
@@ -391,7 +391,7 @@ public class BattleController : MonoBehaviour
     /// 7 adds GoldNum to 7. A slot holding 999999 is never changed. Each slot counts its own value
     /// + 1. Other types change nothing but still save.
     /// </summary>
-    public void RefreshTaskTager(int Type,int GoldNum=0)
+    public void RefreshTaskTarget(int Type,int GoldNum=0)
     {
         int[] taskData= PlayeData.GetTaskTargetData();
         if (Type == 0)

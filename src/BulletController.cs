@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class BulletController : MonoBehaviour, IControl
 {
-    public Transform Targer;
-    public Vector3 ShotgunMoveTarger;
+    public Transform Target;
+    public Vector3 ShotgunMoveTarget;
     public float Speed = 20;
     public float AttackNum = 0;
     public int BulletType;
@@ -28,10 +28,10 @@ public class BulletController : MonoBehaviour, IControl
         Damage();
         IsCollider = true;
         originOff = new Vector3(1, 2, 0);
-        // Aims at the target, then adds ShotgunMoveTarger.x degrees of yaw for spread. Pitch is
+        // Aims at the target, then adds ShotgunMoveTarget.x degrees of yaw for spread. Pitch is
         // zeroed so the bullet stays level.
-        transform.LookAt(Targer);
-        transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y + ShotgunMoveTarger.x, transform.localEulerAngles.z);
+        transform.LookAt(Target);
+        transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y + ShotgunMoveTarget.x, transform.localEulerAngles.z);
     }
 
     /// <summary>
@@ -40,8 +40,8 @@ public class BulletController : MonoBehaviour, IControl
     /// </summary>
     public void Spawn()
     {
-        transform.LookAt(Targer);
-        transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y + ShotgunMoveTarger.x, transform.localEulerAngles.z);
+        transform.LookAt(Target);
+        transform.localEulerAngles = new Vector3(0, transform.localEulerAngles.y + ShotgunMoveTarget.x, transform.localEulerAngles.z);
         IsCollider = true;
     }
     private void OnEnable()
@@ -62,7 +62,7 @@ public class BulletController : MonoBehaviour, IControl
         // bullet with no target.
         IneselfLeve = 1;
         IsCollider = false;
-        Targer = null;
+        Target = null;
         BulletType = 0;
         SniperAttack = false;
 
@@ -130,7 +130,7 @@ public class BulletController : MonoBehaviour, IControl
             }
         }
 
-        if (Targer != null)
+        if (Target != null)
         {
             // Type 3 flies straight. Type 2 flies straight once it has hit. Type 5 homes on a
             // point 0.5 above the target and dies with it. Every other type slides toward the
@@ -153,9 +153,9 @@ public class BulletController : MonoBehaviour, IControl
 
                     if (BulletType == 5)
                     {
-                         transform.LookAt(new Vector3(Targer.position.x,Targer.position.y+0.5f,Targer.position.z));
+                         transform.LookAt(new Vector3(Target.position.x,Target.position.y+0.5f,Target.position.z));
                         transform.Translate(Vector3.forward * Time.deltaTime * Speed);
-                        if (Targer.GetComponent<Health>() != null && Targer.GetComponent<Health>().Hp <= 0)
+                        if (Target.GetComponent<Health>() != null && Target.GetComponent<Health>().Hp <= 0)
                         {
                             DeleteSelf();
                         }
@@ -165,12 +165,12 @@ public class BulletController : MonoBehaviour, IControl
                     {
                         if (BattleController._instance.IsRewardLevel)
                         {
-                            Vector3 der= new Vector3(Targer.position.x, 2.6f, Targer.position.z);
+                            Vector3 der= new Vector3(Target.position.x, 2.6f, Target.position.z);
                             transform.position = Vector3.MoveTowards(transform.position, der, Time.deltaTime * Speed);
                         }
                         else
                         {
-                            Vector3 der = new Vector3(Targer.position.x, transform.position.y, Targer.position.z);
+                            Vector3 der = new Vector3(Target.position.x, transform.position.y, Target.position.z);
                             transform.position = Vector3.MoveTowards(transform.position, der, Time.deltaTime * Speed);
                         }                      
                     }

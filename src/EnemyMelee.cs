@@ -6,7 +6,7 @@ public class EnemyMelee : MonoBehaviour
 {
     public int Type;
     public int EnemyGroup;
-    public Transform Targer;
+    public Transform Target;
     public Transform Dor;
     AIDestinationSetter Aid;
     AIPath Aip;
@@ -24,7 +24,7 @@ public class EnemyMelee : MonoBehaviour
     public bool IsChase;
     public bool IsHit;
 
-    public Transform AttackTarger;
+    public Transform AttackTarget;
     public float AttackNumber = 1;
     public float AttackNum = 5;
     public float SeekNumber = 1;
@@ -42,7 +42,7 @@ public class EnemyMelee : MonoBehaviour
     CharacterController chController;
     private void Awake()
     {
-        Targer = GameObject.FindWithTag("Player").transform;
+        Target = GameObject.FindWithTag("Player").transform;
         
     }
     void Start()
@@ -116,7 +116,7 @@ public class EnemyMelee : MonoBehaviour
     //搜索状态
     public void UpdateSeekState()
     {
-        if (AttackTarger==null)
+        if (AttackTarget==null)
         {
             if (Type==3)
             {
@@ -128,7 +128,7 @@ public class EnemyMelee : MonoBehaviour
             }
             return;
         }
-        if (Vector3.Distance(transform.position, AttackTarger.position) < SeekNumber || IsHit|| IsChase)
+        if (Vector3.Distance(transform.position, AttackTarget.position) < SeekNumber || IsHit|| IsChase)
         {
             BattleController._instance.Group = EnemyGroup;
             currentState = FSMState.Chase;
@@ -150,17 +150,17 @@ public class EnemyMelee : MonoBehaviour
     //追逐玩家状态
     public void UpdateChaseState()
     { 
-        if (AttackTarger==null)
+        if (AttackTarget==null)
         {
             if (!BossEnemy && !IsCycloneSkill)
             {
                 Aid.enabled = true;
                 Aip.enabled = true;
-                Aid.target = Targer;
+                Aid.target = Target;
             }
             else
             {
-                AttackTarger = Targer;
+                AttackTarget = Target;
             }
             
             if (Type == 3)
@@ -175,7 +175,7 @@ public class EnemyMelee : MonoBehaviour
             return;
         }
 
-        if (Vector3.Distance(transform.position, AttackTarger.position) < AttackNumber)
+        if (Vector3.Distance(transform.position, AttackTarget.position) < AttackNumber)
         {
             currentState = FSMState.Attack;
         }
@@ -185,7 +185,7 @@ public class EnemyMelee : MonoBehaviour
             {
                 Aid.enabled = true;
                 Aip.enabled = true;
-                Aid.target = AttackTarger;
+                Aid.target = AttackTarget;
             }
 
             if (Type == 3)
@@ -203,19 +203,19 @@ public class EnemyMelee : MonoBehaviour
     //攻击玩家状态
     public void UpdateAttackState()
     {
-        if (AttackTarger==null)
+        if (AttackTarget==null)
         {
             currentState = FSMState.Chase;
             return;
         }
-        if (Vector3.Distance(transform.position, AttackTarger.position) > AttackNumber)
+        if (Vector3.Distance(transform.position, AttackTarget.position) > AttackNumber)
         {
             currentState = FSMState.Chase;
             return;
         }
         if (Type == 3)
         {
-            Vector3 LookPos = AttackTarger.position;
+            Vector3 LookPos = AttackTarget.position;
             LookPos.y = transform.position.y;
             transform.LookAt(LookPos);
  
@@ -309,10 +309,10 @@ public class EnemyMelee : MonoBehaviour
             Aid.target = null;
             Aid.enabled = false;
             Aip.enabled = false; 
-            if (AttackTarger != null)
+            if (AttackTarget != null)
             {
-                transform.LookAt(new Vector3(AttackTarger.position.x, transform.position.y, AttackTarger.position.z));
-                if (Vector3.Distance(transform.position, AttackTarger.position) < AttackNumber)
+                transform.LookAt(new Vector3(AttackTarget.position.x, transform.position.y, AttackTarget.position.z));
+                if (Vector3.Distance(transform.position, AttackTarget.position) < AttackNumber)
                 {
                     currentState = FSMState.Attack;
                 }
@@ -324,7 +324,7 @@ public class EnemyMelee : MonoBehaviour
             }
             else
             {
-                AttackTarger = Targer;
+                AttackTarget = Target;
             }
 
             
@@ -345,10 +345,10 @@ public class EnemyMelee : MonoBehaviour
     }
     void EnemyAttack()
     {
-        if (AttackTarger!=null)
+        if (AttackTarget!=null)
         {
             
-            AttackTarger.GetComponent<Health>().RefreshHp(AttackNum);
+            AttackTarget.GetComponent<Health>().RefreshHp(AttackNum);
         }
     }
     private void UpdatePos()
@@ -359,7 +359,7 @@ public class EnemyMelee : MonoBehaviour
         }
         if (BattleController._instance.TeammateList.Count==0)
         {
-            AttackTarger = Targer;
+            AttackTarget = Target;
         }
         // 最近距离，初始为无限
         float nearDistanceSqr = Mathf.Infinity;
@@ -373,7 +373,7 @@ public class EnemyMelee : MonoBehaviour
                 float distanceToTargetSqr = toTarget.sqrMagnitude;
                 if (distanceToTargetSqr < nearDistanceSqr)
                 {
-                    AttackTarger = BattleController._instance.TeammateList[i].transform;
+                    AttackTarget = BattleController._instance.TeammateList[i].transform;
                    
                     nearDistanceSqr = distanceToTargetSqr;
                 }
@@ -386,7 +386,7 @@ public class EnemyMelee : MonoBehaviour
     {
         if (BossEnemy)
         {
-            if (AttackTarger==null)
+            if (AttackTarget==null)
             {
                
                 if (BattleController._instance.TeammateList.Count>0)
@@ -396,7 +396,7 @@ public class EnemyMelee : MonoBehaviour
                     if (BattleController._instance.TeammateList[Num] !=null)
                     {
                       
-                        AttackTarger = BattleController._instance.TeammateList[Num].transform;
+                        AttackTarget = BattleController._instance.TeammateList[Num].transform;
                     }
                 }
             }

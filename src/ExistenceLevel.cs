@@ -139,7 +139,7 @@ public class ExistenceLevel : MonoBehaviour
             {
                 if (Type == 1)
                 {
-                    BattleController._instance.RefreshTaskTager(3, 0);
+                    BattleController._instance.RefreshTaskTarget(3, 0);
                 }
                 WaveNum += 1;
                 if (ExistencePanel.UIWaveNum < WaveNumber)

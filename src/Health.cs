@@ -202,12 +202,12 @@ public class Health : MonoBehaviour
 
             if (type == 3)
             {
-                BattleController._instance.RefreshTaskTager(0,0);
+                BattleController._instance.RefreshTaskTarget(0,0);
             }
 
             if (type == 5)
             {
-                BattleController._instance.RefreshTaskTager(1, 0);
+                BattleController._instance.RefreshTaskTarget(1, 0);
             }
             IsDeath = true;
         }

@@ -1,20 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Tip that follows Targe 2 units below and removes itself after 2 seconds.
+/// Tip that follows Target 2 units below and removes itself after 2 seconds.
 /// </summary>
 public class JoinTips : MonoBehaviour
 {
-    public GameObject Targe;
+    public GameObject Target;
     private void Start()
     {
         Invoke("DeleteSelf", 2);
     }
     void Update()
     {
-        if (Targe != null)
+        if (Target != null)
         {
-            transform.position = new Vector3(Targe.transform.position.x, Targe.transform.position.y-2f, Targe.transform.position.z);
+            transform.position = new Vector3(Target.transform.position.x, Target.transform.position.y-2f, Target.transform.position.z);
         }
     }
 

@@ -9,7 +9,7 @@ public class MissileController : MonoBehaviour, IControl
     public int Type;
     public float Speed=5f;
     public float AttackNum = 10f;
-    public GameObject Targer;
+    public GameObject Target;
     public GameObject BlastEffect;
     public GameObject Missile;
     /// <summary>

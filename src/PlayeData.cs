@@ -228,7 +228,7 @@ public class PlayeData : MonoBehaviour
 
     public static void AddGold(int num)
     {
-        BattleController._instance.RefreshTaskTager(7, num);
+        BattleController._instance.RefreshTaskTarget(7, num);
         SetGold(GetGold() + num);
     }
     /// <summary>

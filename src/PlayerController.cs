@@ -18,7 +18,7 @@ public class PlayerController : MonoBehaviour
     public float moveSpeed = 6;
     public int Level = 1;
     public static bool IsMove;
-    public Transform AttackTarger;
+    public Transform AttackTarget;
     public Transform Dor;
     public GameObject Mat;
     public GameObject EffectWin;
@@ -90,14 +90,14 @@ public class PlayerController : MonoBehaviour
 
     void Attack()
     {
-        if (AttackTarger != null)
+        if (AttackTarget != null)
         {
-            if (Vector3.Distance(transform.position, AttackTarger.position) < AttackNumber &&
-                AttackTarger.GetComponent<Health>().Hp > 0)
+            if (Vector3.Distance(transform.position, AttackTarget.position) < AttackNumber &&
+                AttackTarget.GetComponent<Health>().Hp > 0)
             {
-                var lookTarger = AttackTarger.position;
-                lookTarger.y = transform.position.y;
-                transform.LookAt(lookTarger);
+                var lookTarget = AttackTarget.position;
+                lookTarget.y = transform.position.y;
+                transform.LookAt(lookTarget);
                 if (ArmsType <= 4)
                 {
                     if (ArmsType == 2 || ArmsType == 3 ||ArmsType ==4)
@@ -152,14 +152,14 @@ public class PlayerController : MonoBehaviour
             direction.Normalize();
             Vector3 movement = direction * moveSpeed;
             Quaternion targetRotation = Quaternion.LookRotation(direction);
-            if (AttackTarger != null)
+            if (AttackTarget != null)
             {
-                if (Vector3.Distance(transform.position, AttackTarger.position) < AttackNumber &&
-                AttackTarger.GetComponent<Health>().Hp > 0)
+                if (Vector3.Distance(transform.position, AttackTarget.position) < AttackNumber &&
+                AttackTarget.GetComponent<Health>().Hp > 0)
                 {
-                    var lookTarger = AttackTarger.position;
-                    lookTarger.y = transform.position.y;
-                    transform.LookAt(lookTarger);
+                    var lookTarget = AttackTarget.position;
+                    lookTarget.y = transform.position.y;
+                    transform.LookAt(lookTarget);
                     if (ArmsType <= 4)
                     {
                         if (ArmsType == 2 || ArmsType == 3||ArmsType ==4)
@@ -313,11 +313,11 @@ public class PlayerController : MonoBehaviour
         else
         {
           
-            if (AttackTarger!=null &&AttackTarger.GetComponent<Health>().Hp<=0&&IsMove==false )
+            if (AttackTarget!=null &&AttackTarget.GetComponent<Health>().Hp<=0&&IsMove==false )
             {
                 SwitchIdleAnimator();
             }
-            if (AttackTarger == null&&IsMove==false)
+            if (AttackTarget == null&&IsMove==false)
             {
                 SwitchIdleAnimator();
             }
@@ -342,7 +342,7 @@ public class PlayerController : MonoBehaviour
     //攻击状态开火
     public void AttackPistol()
     {
-        if (AttackTarger != null)
+        if (AttackTarget != null)
         {
             if (ArmsType == 3)
             {
@@ -366,7 +366,7 @@ public class PlayerController : MonoBehaviour
                 Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
                 Bullet.GetComponent<BulletController>().IneselfLeve = Level;
                 Bullet.GetComponent<BulletController>().BulletDeleteSelf = 10;
-                Bullet.GetComponent<BulletController>().Targer = AttackTarger;
+                Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
             }
             else if (ArmsType == 0 || ArmsType == 1)
@@ -386,7 +386,7 @@ public class PlayerController : MonoBehaviour
                 Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
                 Bullet.GetComponent<BulletController>().IneselfLeve = Level;
                 Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3;
-                Bullet.GetComponent<BulletController>().Targer = AttackTarger;
+                Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
             }
         }
@@ -441,8 +441,8 @@ public class PlayerController : MonoBehaviour
             Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
             Bullet.GetComponent<BulletController>().IneselfLeve = Level;
             Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3;
-            Bullet.GetComponent<BulletController>().Targer = AttackTarger;
-            Bullet.GetComponent<BulletController>().ShotgunMoveTarger = ShotgunPos;
+            Bullet.GetComponent<BulletController>().Target = AttackTarget;
+            Bullet.GetComponent<BulletController>().ShotgunMoveTarget = ShotgunPos;
             Bullet.GetComponent<BulletController>().BulletType = ArmsType;
         }
     }
@@ -594,7 +594,7 @@ public class PlayerController : MonoBehaviour
                     //判断人物与敌人的距离是否相近
                     if (Vector3.Distance(chenji.transform.position, transform.position) < AttackNumber)
                     {
-                        AttackTarger = chenji.transform;
+                        AttackTarget = chenji.transform;
                     }
                     distance = curDistance;
                 }
@@ -607,16 +607,16 @@ public class PlayerController : MonoBehaviour
     {
         if (RewardLevel.GoldenPillar_1.Count == 0)
         {
-            AttackTarger = null;
+            AttackTarget = null;
             return;
         }
 
-        if (AttackTarger != null)
+        if (AttackTarget != null)
         {
             //如果当前AttackTarget存在并且位置小于
-            if (AttackTarger.transform.position.y < -1.62f)
+            if (AttackTarget.transform.position.y < -1.62f)
             {
-                AttackTarger = null;
+                AttackTarget = null;
             }
         }
         
@@ -646,7 +646,7 @@ public class PlayerController : MonoBehaviour
                     //判断人物与敌人的距离是否相近
                     if (Vector3.Distance(lowerPillarPos, transform.position) < AttackNumber)
                     {
-                        AttackTarger = pillar.transform;
+                        AttackTarget = pillar.transform;
                     }
                     distance = curDistance;
                 }

@@ -33,7 +33,7 @@ public class Teammate : MonoBehaviour
 
 
     public Animator animator;
-    public Transform AttackTarger;//士兵的攻击目标
+    public Transform AttackTarget;//士兵的攻击目标
 
 
     public GameObject Mat;
@@ -112,7 +112,7 @@ public class Teammate : MonoBehaviour
             currentState = PlayerState.Move;
             return;
         }
-        if (Follow==null|| AttackTarger==null)
+        if (Follow==null|| AttackTarget==null)
         {
             if(PlayerController.IsMove)
             {
@@ -122,11 +122,11 @@ public class Teammate : MonoBehaviour
             SwitchIdleAnimator();
             return;
         }
-        if (AttackTarger.GetComponent<Health>().Hp<0)
+        if (AttackTarget.GetComponent<Health>().Hp<0)
         {
             SwitchIdleAnimator();
         }
-        if (Follow!=null&& AttackTarger != null && Vector3.Distance(transform.position, AttackTarger.position) < AttackNumber)
+        if (Follow!=null&& AttackTarget != null && Vector3.Distance(transform.position, AttackTarget.position) < AttackNumber)
         {
             currentState = PlayerState.Attack;
             return;
@@ -146,7 +146,7 @@ public class Teammate : MonoBehaviour
             return;
         }
 
-        if(AttackTarger==null)
+        if(AttackTarget==null)
         {
             if (!PlayerController.IsMove)
             {
@@ -157,11 +157,11 @@ public class Teammate : MonoBehaviour
            
             return;
         }
-        if (AttackTarger.GetComponent<Health>().Hp < 0)
+        if (AttackTarget.GetComponent<Health>().Hp < 0)
         {
             SwitchRunAnimator();
         }
-        if (AttackTarger!=null && Vector3.Distance(transform.position, AttackTarger.position) < AttackNumber && AttackTarger.GetComponent<Health>().Hp>0)
+        if (AttackTarget!=null && Vector3.Distance(transform.position, AttackTarget.position) < AttackNumber && AttackTarget.GetComponent<Health>().Hp>0)
         {
             currentState = PlayerState.Attack;
             return;
@@ -170,7 +170,7 @@ public class Teammate : MonoBehaviour
     }
     private void UpdateAttackState()
     {
-        if (AttackTarger == null )
+        if (AttackTarget == null )
         {
             if(!PlayerController.IsMove)
             {
@@ -186,7 +186,7 @@ public class Teammate : MonoBehaviour
 
         }
 
-        if(Vector3.Distance(transform.position, AttackTarger.position)>AttackNumber || AttackTarger.GetComponent<Health>().Hp <= 0)
+        if(Vector3.Distance(transform.position, AttackTarget.position)>AttackNumber || AttackTarget.GetComponent<Health>().Hp <= 0)
         {
             if (!PlayerController.IsMove)
             {
@@ -343,11 +343,11 @@ public class Teammate : MonoBehaviour
                 Aip.enabled = false;
                 Vector3 TeammatePos = Follow.position - transform.position;
 
-                if (AttackTarger != null)
+                if (AttackTarget != null)
                 {
-                    if (Vector3.Distance(transform.position, AttackTarger.position) < AttackNumber && AttackTarger.GetComponent<Health>().Hp > 0)
+                    if (Vector3.Distance(transform.position, AttackTarget.position) < AttackNumber && AttackTarget.GetComponent<Health>().Hp > 0)
                     {
-                        Vector3 v = AttackTarger.position;
+                        Vector3 v = AttackTarget.position;
                         v.y = transform.position.y;
                         transform.LookAt(v);
                     }
@@ -467,7 +467,7 @@ public class Teammate : MonoBehaviour
     /// </summary>
     public void AttackPistol()
     {
-        if (AttackTarger!=null)
+        if (AttackTarget!=null)
         {
 
             if(ArmsType== (int)ArmsName.ShotGun)//霰弹枪
@@ -491,7 +491,7 @@ public class Teammate : MonoBehaviour
                 Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
                 Bullet.GetComponent<BulletController>().IneselfLeve = Level;
                 Bullet.GetComponent<BulletController>().BulletDeleteSelf = 10f;
-                Bullet.GetComponent<BulletController>().Targer = AttackTarger;
+                Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
             }
             else if (ArmsType == (int)ArmsName.PuTong || ArmsType == (int)ArmsName.BoLang)
@@ -511,7 +511,7 @@ public class Teammate : MonoBehaviour
                 Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
                 Bullet.GetComponent<BulletController>().IneselfLeve = Level;
                 Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3f;
-                Bullet.GetComponent<BulletController>().Targer = AttackTarger;
+                Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
             }
         }
@@ -569,8 +569,8 @@ public class Teammate : MonoBehaviour
             Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
             Bullet.GetComponent<BulletController>().IneselfLeve = Level;
             Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3f;
-            Bullet.GetComponent<BulletController>().Targer = AttackTarger;
-            Bullet.GetComponent<BulletController>().ShotgunMoveTarger = ShotgunPos;
+            Bullet.GetComponent<BulletController>().Target = AttackTarget;
+            Bullet.GetComponent<BulletController>().ShotgunMoveTarget = ShotgunPos;
             Bullet.GetComponent<BulletController>().BulletType = ArmsType;
         }
     }
@@ -708,7 +708,7 @@ public class Teammate : MonoBehaviour
 
                     if (Vector3.Distance(BattleController._instance.EnemyList[i].transform.position, transform.position) < AttackNumber)
                     {
-                        AttackTarger = BattleController._instance.EnemyList[i].transform;
+                        AttackTarget = BattleController._instance.EnemyList[i].transform;
 
                     }
                     minSqrDistance = sqrDistance;
@@ -725,13 +725,13 @@ public class Teammate : MonoBehaviour
     {
         if (RewardLevel.GoldenPillar_1.Count == 0)
         {
-            AttackTarger = null;
+            AttackTarget = null;
             return;
         }
 
-        if (AttackTarger != null && AttackTarger.transform.position.y < -1.62f)
+        if (AttackTarget != null && AttackTarget.transform.position.y < -1.62f)
         {
-            AttackTarger = null;
+            AttackTarget = null;
         }
         float minSqrDistance = Mathf.Infinity;
 
@@ -752,7 +752,7 @@ public class Teammate : MonoBehaviour
 
                     if (Vector3.Distance(enemyPos, transform.position) < AttackNumber)
                     {
-                        AttackTarger = item.transform;
+                        AttackTarget = item.transform;
 
                     }
                     minSqrDistance = sqrDistance;

@@ -64,7 +64,7 @@ public class TeammateCollider : MonoBehaviour
     private void JoinTips()
     {
         GameObject JoinTip = Instantiate(Resources.Load<GameObject>("UI/JoinTips"));
-        JoinTip.GetComponent<JoinTips>().Targe = Team.gameObject;
+        JoinTip.GetComponent<JoinTips>().Target = Team.gameObject;
     }
 
     /// <summary>

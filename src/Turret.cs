@@ -5,7 +5,7 @@ public class Turret : MonoBehaviour
 {
     #region
     public Transform Barrel;
-    public Transform AttackTarger;
+    public Transform AttackTarget;
     public Transform Dor;
     private GameObject Bullet;//普通子弹
     public float AttackNumber = 12f;
@@ -42,9 +42,9 @@ public class Turret : MonoBehaviour
         }
 
         UpdatePos();
-        if (AttackTarger != null && Vector3.Distance(transform.position, AttackTarger.position) < AttackNumber && AttackTarger.GetComponent<Health>().Hp > 0)
+        if (AttackTarget != null && Vector3.Distance(transform.position, AttackTarget.position) < AttackNumber && AttackTarget.GetComponent<Health>().Hp > 0)
         {
-            Vector3 v = AttackTarger.position - Barrel.transform.position;
+            Vector3 v = AttackTarget.position - Barrel.transform.position;
             v.y = 0;
             Barrel.transform.rotation = Quaternion.Slerp(Barrel.transform.rotation, Quaternion.LookRotation(-v), 0.1f);
 
@@ -66,7 +66,7 @@ public class Turret : MonoBehaviour
         Audio.GetComponent<AttackAudio>().AudioType = ArmsType;
         Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
         Bullet.GetComponent<BulletController>().BulletDeleteSelf = 10f;
-        Bullet.GetComponent<BulletController>().Targer = AttackTarger;
+        Bullet.GetComponent<BulletController>().Target = AttackTarget;
         Bullet.GetComponent<BulletController>().BulletType = ArmsType;
     }
 
@@ -91,7 +91,7 @@ public class Turret : MonoBehaviour
                 {
                     if (Vector3.Distance(enemy.transform.position, transform.position) < AttackNumber)
                     {
-                        AttackTarger = enemy.transform;
+                        AttackTarget = enemy.transform;
                     }
                     minSqrDistance = sqrDistance;
                 }

@@ -9,7 +9,7 @@ public class UAVSkill : MonoBehaviour
     private float AttackInterval = 0.5f;
 
     private Transform Follow;
-    private Transform AttackTager;
+    private Transform AttackTarget;
     private bool IsOnAttack;
     private bool IsArrive;
     private GameObject Bullet;
@@ -48,9 +48,9 @@ public class UAVSkill : MonoBehaviour
             }
         }
            
-        if (AttackTager != null)
+        if (AttackTarget != null)
         {
-            transform.DOLookAt(new Vector3(AttackTager.position.x, transform.position.y, AttackTager.position.z),0.5f,AxisConstraint.None,null);
+            transform.DOLookAt(new Vector3(AttackTarget.position.x, transform.position.y, AttackTarget.position.z),0.5f,AxisConstraint.None,null);
             AttackInterval -= Time.deltaTime;
             if (AttackInterval <= 0)
             {
@@ -72,14 +72,14 @@ public class UAVSkill : MonoBehaviour
     {
         Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
         Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3f;
-        Bullet.GetComponent<BulletController>().Targer = AttackTager;
+        Bullet.GetComponent<BulletController>().Target = AttackTarget;
         Bullet.GetComponent<BulletController>().BulletType = 5;
     }
     private void UpdatePos()
     {
         if (BattleController._instance.EnemyList == null)
             return;
-        AttackTager = null;
+        AttackTarget = null;
         // Find the closest enemy
         float distanceToClosestEnemy = Mathf.Infinity;
         for (int i = 0; i < BattleController._instance.EnemyList.Count; i++)
@@ -93,7 +93,7 @@ public class UAVSkill : MonoBehaviour
                 {
                     if (Vector3.Distance(BattleController._instance.EnemyList[i].transform.position, this.transform.position) < AttackNumber)
                     {
-                        AttackTager = BattleController._instance.EnemyList[i].transform;
+                        AttackTarget = BattleController._instance.EnemyList[i].transform;
                     }
                         
                     distanceToClosestEnemy = curDistance;

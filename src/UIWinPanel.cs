@@ -99,7 +99,7 @@ public class UIWinPanel : MonoBehaviour
         }
         else
         {
-            BattleController._instance.RefreshTaskTager(2, 0);
+            BattleController._instance.RefreshTaskTarget(2, 0);
             TdScenes.event_lv(1,"关卡"+ PlayeData.GetLevel(), "");
         }
         Demo.TopOnManager.Instance.bannerVisible(false);

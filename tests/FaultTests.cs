@@ -1,4 +1,4 @@
-/// <summary>The mended faults of BattleController.RefreshTaskTager, MissileController.Spawn and EnemyMelee's aim.</summary>
+/// <summary>The mended faults of BattleController.RefreshTaskTarget, MissileController.Spawn and EnemyMelee's aim.</summary>
 public class FaultTests
 {
     [Fact]
