@@ -29,14 +29,14 @@ public class AttackAudio : MonoBehaviour,IControl
         // The countdown runs during this 0.1s delay, leaving about 1.2s of sound.
         Invoke("PlayAudio",0.1f);
     }
-    public void UnSpwan()
+    public void UnSpawn()
     {
 
     }
 
     public void DeleteSelf()
     {
-        PoolControl.Instance.UnSpwan(gameObject);
+        PoolControl.Instance.UnSpawn(gameObject);
     }
     void Awake()
     {

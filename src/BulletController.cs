@@ -48,7 +48,7 @@ public class BulletController : MonoBehaviour, IControl
     {
     }
     //子弹回收后的执行方法
-    public void UnSpwan()
+    public void UnSpawn()
     {
     }
 
@@ -66,7 +66,7 @@ public class BulletController : MonoBehaviour, IControl
         BulletType = 0;
         SniperAttack = false;
 
-        PoolControl.Instance.UnSpwan(gameObject);
+        PoolControl.Instance.UnSpawn(gameObject);
     }
 
 

@@ -14,14 +14,14 @@ public class CarBool : MonoBehaviour, IControl
         transform.localEulerAngles = new Vector3(0, 0, 0);
     }
 
-    public void UnSpwan()
+    public void UnSpawn()
     {
         Debug.Log("把游戏物体放入对象池");
     }
 
     void DeleteSelf()
     {
-        PoolControl.Instance.UnSpwan(gameObject);
+        PoolControl.Instance.UnSpawn(gameObject);
     }
 
     void FixedUpdate()

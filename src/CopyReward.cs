@@ -151,10 +151,10 @@ public class CopyReward : MonoBehaviour
             Ads_3.SetActive(false);
         }
         AdsId = Id;
-        TopOnManager.Instance.showVideo(OnVideoCellBack);
+        TopOnManager.Instance.showVideo(OnVideoCallBack);
     }
 
-    private void OnVideoCellBack()
+    private void OnVideoCallBack()
     {       
         FlopNum++;
         int temp = UnityEngine.Random.Range(1, 101);

@@ -9,13 +9,13 @@ public class CriticalHit : MonoBehaviour, IControl
     {
         IsCollider = true;
     }
-    public void UnSpwan()
+    public void UnSpawn()
     {
 
     }
     private void DeleteSelf()
     {
-        PoolControl.Instance.UnSpwan(this.gameObject);
+        PoolControl.Instance.UnSpawn(this.gameObject);
     }
     // Start is called before the first frame update
     void Start()

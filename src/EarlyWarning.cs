@@ -8,7 +8,7 @@ public class EarlyWarning : MonoBehaviour, IControl
     {
     }
 
-    public void UnSpwan()
+    public void UnSpawn()
     {
     }
 
@@ -21,7 +21,7 @@ public class EarlyWarning : MonoBehaviour, IControl
     {
         IsDeleteSelf = false;
         DeleteTime = 1;
-        PoolControl.Instance.UnSpwan(gameObject);
+        PoolControl.Instance.UnSpawn(gameObject);
 
     }
     // Update is called once per frame

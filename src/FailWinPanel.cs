@@ -56,11 +56,11 @@ public class FailWinPanel : MonoBehaviour
     //点击视频领取奖励
     public void OnVideo()
     {
-        TopOnManager.Instance.showVideo(OnVideoCellBack);
+        TopOnManager.Instance.showVideo(OnVideoCallBack);
     }
 
     //视频回调
-    private void OnVideoCellBack()
+    private void OnVideoCallBack()
     {
         PlayeData.AddGold(90);
         StartCoroutine(UpClose());

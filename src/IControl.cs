@@ -1,8 +1,8 @@
 /// <summary>
-/// 对象池物体：取出时调用Spawn，回收时调用UnSpwan
+/// 对象池物体：取出时调用Spawn，回收时调用UnSpawn
 /// </summary>
 public interface IControl
 {
     void Spawn();
-    void UnSpwan();
+    void UnSpawn();
 }

@@ -96,10 +96,10 @@ public class MissileController : MonoBehaviour, IControl
         DeleteTime = 3f;
         IsCollider = false;
         DeleteColTime = 0.8f;
-        PoolControl.Instance.UnSpwan(gameObject);
+        PoolControl.Instance.UnSpawn(gameObject);
     }
 
-    public void UnSpwan()
+    public void UnSpawn()
     {
 
     }

@@ -47,9 +47,9 @@ public class OfflineRevenue : MonoBehaviour
 	public void OnAdsRevenue()
 	{
 		gameObject.SetActive(false);
-		TopOnManager.Instance.showVideo(OnVideoCellBack);
+		TopOnManager.Instance.showVideo(OnVideoCallBack);
 	}
-	void OnVideoCellBack()
+	void OnVideoCallBack()
 	{
 		// Adds to the base already credited.
 		PlayeData.AddGold(AdsGoldNum);

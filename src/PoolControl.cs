@@ -48,11 +48,11 @@ public class PoolControl
         return obj;
     }
 
-    public void UnSpwan(GameObject obj)
+    public void UnSpawn(GameObject obj)
     {
         foreach (IControl item in obj.GetComponents<IControl>())
         {
-            item.UnSpwan();
+            item.UnSpawn();
         }
         obj.SetActive(false);
     }

@@ -131,12 +131,12 @@ public class SkillPanel : MonoBehaviour
     public void RefreshSkill()
     {
         //播放广告
-        TopOnManager.Instance.showVideo(OnVideoCellBack);
+        TopOnManager.Instance.showVideo(OnVideoCallBack);
     }
     /// <summary>
     /// 看完广告刷新
     /// </summary>
-    private void OnVideoCellBack()
+    private void OnVideoCallBack()
     {
         OnRefresh.SetActive(false);
         StartCoroutine(UpStaticSkill());

@@ -70,12 +70,12 @@ public class TaskObj : MonoBehaviour
     public void OnAdsRevenue()
     {
         //播放广告
-        TopOnManager.Instance.showVideo(OnVideoCellBack);
+        TopOnManager.Instance.showVideo(OnVideoCallBack);
     }
     /// <summary>
     /// 看完广告
     /// </summary>
-    private void OnVideoCellBack()
+    private void OnVideoCallBack()
     {
         Ads.SetActive(false);
         //刷新完任务立马隐藏

@@ -155,9 +155,9 @@ public class UIMainPanel : MonoBehaviour {
         IsTeammateAds = false;
 
         TeammateAds.SetActive(false);
-        TopOnManager.Instance.showVideo(TeammateAdsCellBack);
+        TopOnManager.Instance.showVideo(TeammateAdsCallBack);
     }
-    void TeammateAdsCellBack()
+    void TeammateAdsCallBack()
     {
         StartCoroutine (UpAddTeammate());
     }
@@ -168,9 +168,9 @@ public class UIMainPanel : MonoBehaviour {
     }
     public void OnVideo()
     {
-        TopOnManager.Instance.showVideo(OnVideoCellBack);
+        TopOnManager.Instance.showVideo(OnVideoCallBack);
     }
-    private void OnVideoCellBack()
+    private void OnVideoCallBack()
     {
         PlayeData.AddGold(3000);
     }

@@ -163,9 +163,9 @@ public class UIWinPanel : MonoBehaviour
     /// </summary>
     public void OnVideo()
     {
-        Demo.TopOnManager.Instance.showVideo(new vidoeScenes.CallBackHandler(OnVideoCellBack));
+        Demo.TopOnManager.Instance.showVideo(new vidoeScenes.CallBackHandler(OnVideoCallBack));
     }
-    private void OnVideoCellBack() { 
+    private void OnVideoCallBack() { 
         if (RewardLevel.IsRewardLevel)
         {
             if (RewardLevel.IsRewardLevel)

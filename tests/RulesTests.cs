@@ -28,7 +28,7 @@ public class RulesTests
             Spawns++;
         }
 
-        public void UnSpwan()
+        public void UnSpawn()
         {
             UnSpawns++;
         }
@@ -50,13 +50,13 @@ public class RulesTests
         GameObject first = PoolControl.Instance.Spawn(path, at);
         Assert.Equal(new Vector3(1, 2, 3), first.transform.position);
         Assert.Equal(1, first.GetComponent<Counter>().Spawns);
-        PoolControl.Instance.UnSpwan(first);
+        PoolControl.Instance.UnSpawn(first);
         Assert.False(first.activeSelf);
         Assert.Equal(1, first.GetComponent<Counter>().UnSpawns);
 
         Assert.Same(first, PoolControl.Instance.Spawn(path, at));
         Assert.Equal(2, first.GetComponent<Counter>().Spawns);
-        PoolControl.Instance.UnSpwan(first);
+        PoolControl.Instance.UnSpawn(first);
         UnityEngine.Object.DestroyImmediate(first);
         GameObject second = PoolControl.Instance.Spawn(path, at);
         Assert.NotSame(first, second);
