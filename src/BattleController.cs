@@ -27,7 +27,7 @@ public class BattleController : MonoBehaviour
     public bool IsBossLevel;
     public GameObject BossLevelObj;
 
-    public ETCJoystick moveJoystic;
+    public ETCJoystick moveJoystick;
 
     private bool IsPos;
     public int DanceNum = 4;
@@ -40,7 +40,7 @@ public class BattleController : MonoBehaviour
     public bool IsOpenFrozenSelfExplosion;
 
     public int TurretNumber;
-    public int UVENumber;
+    public int UAVNumber;
     public int MineNumber;
 
     public bool IsPlay;
@@ -126,7 +126,7 @@ public class BattleController : MonoBehaviour
     /// </summary>
     void Start()
     {
-        moveJoystic = ETCInput.GetControlJoystick("moveJoystick");
+        moveJoystick = ETCInput.GetControlJoystick("moveJoystick");
         OfflineRevenue();
         TaskCountDown();
         timeSpend =PlayeData.GetTimeTaskCountDown();
@@ -477,7 +477,7 @@ public class BattleController : MonoBehaviour
         IsRewardLevel = false;
         MoveNumber = 0;
         TurretNumber = 0;
-        UVENumber = 0;
+        UAVNumber = 0;
         MineNumber = 0;
         GeneratePos._instance.index = 0;
         Group = 0;

@@ -31,7 +31,7 @@ public class BossPanel : MonoBehaviour
         AppearanceTime -= Time.deltaTime;
         if (AppearanceTime <= 0)
         {
-            BattleController._instance.moveJoystic.enabled = true;
+            BattleController._instance.moveJoystick.enabled = true;
         }
         
         if (IsOpenProgress && AppearanceTime <= 0)

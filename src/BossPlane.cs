@@ -5,7 +5,7 @@ public class BossPlane: MonoBehaviour
 {
     Transform m_Player;
 
-    private ETCJoystick moveJoystic;
+    private ETCJoystick moveJoystick;
     public GameObject Boss;
     public GameObject EffectBoss;
     public Transform Door;
@@ -13,7 +13,7 @@ public class BossPlane: MonoBehaviour
     private void Start()
     {
         m_Player = GameObject.FindWithTag("Player").transform;
-        moveJoystic = ETCInput.GetControlJoystick("moveJoystick");
+        moveJoystick = ETCInput.GetControlJoystick("moveJoystick");
     }
 
     private void Update()
@@ -28,7 +28,7 @@ public class BossPlane: MonoBehaviour
    
             if (BattleController.LevelType == 3)
             {
-                BattleController._instance.moveJoystic.enabled = false;
+                BattleController._instance.moveJoystick.enabled = false;
                 BossPanel.IsOpenProgress = true;
                 BattleController._instance.EnemyList.Add(Boss);
                 EffectBoss.SetActive(true);
@@ -40,7 +40,7 @@ public class BossPlane: MonoBehaviour
             {
                 CameraShareScript.State = 3;
                 BattleController._instance.IsBoss = true;
-                moveJoystic.enabled = false;
+                moveJoystick.enabled = false;
                 m_Player = GameObject.FindWithTag("Player").transform;
                 m_Player.GetComponent<PlayerController>().Idle = true;
                 m_Player.localEulerAngles = new Vector3(0, 0, 0);

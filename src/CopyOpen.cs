@@ -16,7 +16,7 @@ public class CopyOpen : MonoBehaviour
     //等级
     private int Level;
     //摇杆
-    ETCJoystick moveJoystic;
+    ETCJoystick moveJoystick;
 
     private void OnEnable()
     {
@@ -113,7 +113,7 @@ public class CopyOpen : MonoBehaviour
     }
     void Start()
     {
-        moveJoystic = ETCInput.GetControlJoystick("moveJoystick");
+        moveJoystick = ETCInput.GetControlJoystick("moveJoystick");
         CopyLevel = this.gameObject.name;
     }
 
@@ -142,7 +142,7 @@ public class CopyOpen : MonoBehaviour
         BattleController._instance.IsPlay = true;
         //禁用第一次进游戏
         CameraShareScript.State = 2;
-        moveJoystic.enabled = true;
+        moveJoystick.enabled = true;
 
 
         Dictionary<string, System.Object> AttributeObj = new Dictionary<string, object>();

@@ -187,7 +187,7 @@ public class ExistenceLevel : MonoBehaviour
         }
         Time.timeScale = 1;
         ExistenceLevel.TeammateNum = 0;
-        BattleController._instance.moveJoystic.enabled = false;
+        BattleController._instance.moveJoystick.enabled = false;
         iswin = true;
         UIManger._instance.WinPanel.SetActive(true);
         UIManger._instance.ExistencePanel.SetActive(false);

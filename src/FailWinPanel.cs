@@ -50,7 +50,7 @@ public class FailWinPanel : MonoBehaviour
         PlayeData.AddGold(30);
         RewardGold.text = "30";
         VideoGold.text = "90";
-        BattleController._instance.moveJoystic.enabled = false;
+        BattleController._instance.moveJoystick.enabled = false;
     }
 
     //点击视频领取奖励
@@ -85,7 +85,7 @@ public class FailWinPanel : MonoBehaviour
 
         if (PlayeData.GetLevel() == 1)
         {
-            BattleController._instance.moveJoystic.enabled = true;
+            BattleController._instance.moveJoystick.enabled = true;
         }
         ExistenceLevel.ExistenceIndex = 0;
         Object.DestroyImmediate(BattleController._instance.m_Player);

@@ -20,14 +20,14 @@ public class LevelControl : MonoBehaviour
     int BossIndex;//BOSS生成的编号
     int WaveNumber;//Boss波数
     bool IsBossBrush;
-    ETCJoystick moveJoystic;//移动摇杆
+    ETCJoystick moveJoystick;//移动摇杆
     public int Type;//关卡类型
     void Awake()
     {
     }
     void Start()
     {
-        moveJoystic = ETCInput.GetControlJoystick("moveJoystick");
+        moveJoystick = ETCInput.GetControlJoystick("moveJoystick");
         StartCoroutine(StartXunl());
         BattleController._instance.EnemyList.Clear();
         foreach (Transform item in EnemyObj)

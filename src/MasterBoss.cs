@@ -235,7 +235,7 @@ public class MasterBoss : MonoBehaviour
             return;
         }
         PlayeData.SetBossFailData(0);
-        BattleController._instance.moveJoystic.enabled = false;
+        BattleController._instance.moveJoystick.enabled = false;
         UIManger._instance.WinPanel.SetActive(true);
         UIManger._instance.BossPanel.SetActive(false);
 

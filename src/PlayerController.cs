@@ -11,7 +11,7 @@ public class PlayerController : MonoBehaviour
     public Transform Pos;
     public List<GameObject> Clothes;
  
-    private ETCJoystick moveJoystic;
+    private ETCJoystick moveJoystick;
     public Animator animator;
     private Rigidbody mmRigidbody;
 
@@ -73,9 +73,9 @@ public class PlayerController : MonoBehaviour
     {
         mmRigidbody = GetComponent<Rigidbody>();
         chController = GetComponent<CharacterController>();
-        moveJoystic = ETCInput.GetControlJoystick("moveJoystick");
-        moveJoystic.onMove.AddListener(OnMove);
-        moveJoystic.onMoveEnd.AddListener(OnMoveEnd);
+        moveJoystick = ETCInput.GetControlJoystick("moveJoystick");
+        moveJoystick.onMove.AddListener(OnMove);
+        moveJoystick.onMoveEnd.AddListener(OnMoveEnd);
     }
 
     public bool Idle = true;

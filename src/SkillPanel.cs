@@ -97,7 +97,7 @@ public class SkillPanel : MonoBehaviour
             }
             else if (i == 8)
             {
-                if (BattleController._instance.UVENumber != 1)
+                if (BattleController._instance.UAVNumber != 1)
                 {
                     Nums.Add(i);
                 }
@@ -264,7 +264,7 @@ public class SkillPanel : MonoBehaviour
         //UAV
         if (SkillId == 8)
         {
-            BattleController._instance.UVENumber += 1;
+            BattleController._instance.UAVNumber += 1;
             LoadUAV();
         }
         //============================================================================

@@ -33,7 +33,7 @@ public class UIMainPanel : MonoBehaviour {
     public List<GameObject> NoviceGuide;
     public List<GameObject> NoviceGuide_1;
     public static UIMainPanel _instance;
-    ETCJoystick moveJoystic;
+    ETCJoystick moveJoystick;
     public Text ExistenceLevel;
     public Text ComatEffectiveness;//战斗力
     public Text CopyComatEffectiveness;//战斗力
@@ -94,9 +94,9 @@ public class UIMainPanel : MonoBehaviour {
     }
     void Start()
     {
-        moveJoystic = ETCInput.GetControlJoystick("moveJoystick");
+        moveJoystick = ETCInput.GetControlJoystick("moveJoystick");
         MainButton = GetComponent<Button>();
-        moveJoystic.enabled = false;
+        moveJoystick.enabled = false;
 
         //声音
         if (PlayeData.GeSonnd() == 0)
@@ -444,7 +444,7 @@ public class UIMainPanel : MonoBehaviour {
         BattleController._instance.IsPlay = true;
         CameraShareScript.State = 2;
         this.gameObject.SetActive(false);
-        moveJoystic.enabled = true;
+        moveJoystick.enabled = true;
 
         Dictionary<string, object> PlayLevelDic = new Dictionary<string, object>();
         PlayLevelDic.Add("人物", "等级" + PlayeData.GetCharacterLevel());
