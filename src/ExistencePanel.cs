@@ -47,8 +47,8 @@ public class ExistencePanel : MonoBehaviour
         ProgressDead = 0;
         MaxNumber = 5;
         UIWaveNum = 1;
-        SetSonndImage(PlayeData.GeSonnd());
-        SetShockImage(PlayeData.GeShock());
+        SetSoundImage(PlayeData.GetSound());
+        SetShockImage(PlayeData.GetShock());
         Progress.SetActive(false);
     }
 
@@ -173,24 +173,24 @@ public class ExistencePanel : MonoBehaviour
     public void OnSonnd()
     {
         AudioManager._instance.PlayButtonAudioClick();
-        if (PlayeData.GeSonnd() == 0)
+        if (PlayeData.GetSound() == 0)
         {
             AudioManager._instance.IsCloseAudio = true;
-            PlayeData.SetSonnd(1);
-            SetSonndImage(1);
+            PlayeData.SetSound(1);
+            SetSoundImage(1);
         }
         else
         {
             AudioManager._instance.IsCloseAudio = false;
-            PlayeData.SetSonnd(0);
-            SetSonndImage(0);
+            PlayeData.SetSound(0);
+            SetSoundImage(0);
         }
     }
     //震动
     public void OnShock()
     {
         AudioManager._instance.PlayButtonAudioClick();
-        if (PlayeData.GeShock() == 0)
+        if (PlayeData.GetShock() == 0)
         {
             BattleController._instance.IsCloseShock = true;
             PlayeData.SetShock(1);
@@ -203,7 +203,7 @@ public class ExistencePanel : MonoBehaviour
             SetShockImage(0);
         }
     }
-    private void SetSonndImage(int index)
+    private void SetSoundImage(int index)
     {
         if (index == 0)
         {

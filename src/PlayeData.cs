@@ -15,7 +15,7 @@ public class PlayeData : MonoBehaviour
     // 生命等级
     public const string HpLevel = "AttackNumber";
     // 音效
-    public const string SonndData = "Sonnd";
+    public const string SoundData = "Sonnd";
     // 震动
     public const string ShockData = "Shock";
     //新手引导
@@ -125,19 +125,19 @@ public class PlayeData : MonoBehaviour
     {
         return GameDataManager.GetInt(HpLevel);
     }
-    public static int GeSonnd()
+    public static int GetSound()
     {
-        return GameDataManager.GetInt(SonndData);
+        return GameDataManager.GetInt(SoundData);
 
     }
 
-    public static void SetSonnd(int index)
+    public static void SetSound(int index)
     {
-        GameDataManager.SetInt(SonndData, index);
+        GameDataManager.SetInt(SoundData, index);
 
     }
 
-    public static int GeShock()
+    public static int GetShock()
     {
         return GameDataManager.GetInt(ShockData);
 

@@ -16,9 +16,9 @@ public class SetPanel : MonoBehaviour
     private void OnEnable()
     {
         //是否开启音效
-        SetSonndImage(PlayeData.GeSonnd());
+        SetSoundImage(PlayeData.GetSound());
         //是否开启震动
-        SetShockImage(PlayeData.GeShock());
+        SetShockImage(PlayeData.GetShock());
     }
     // Start is called before the first frame update
     void Start()
@@ -40,17 +40,17 @@ public class SetPanel : MonoBehaviour
     {
         //播放按钮点击音效
         AudioManager._instance.PlayButtonAudioClick();
-        if (PlayeData.GeSonnd() == 0)
+        if (PlayeData.GetSound() == 0)
         {
             AudioManager._instance.IsCloseAudio = true;
-            PlayeData.SetSonnd(1);
-            SetSonndImage(1);
+            PlayeData.SetSound(1);
+            SetSoundImage(1);
         }
         else
         {
             AudioManager._instance.IsCloseAudio = false;
-            PlayeData.SetSonnd(0);
-            SetSonndImage(0);
+            PlayeData.SetSound(0);
+            SetSoundImage(0);
         }
     }
     /// <summary>
@@ -60,7 +60,7 @@ public class SetPanel : MonoBehaviour
     {
         //播放 按钮点击 音效
         AudioManager._instance.PlayButtonAudioClick();
-        if (PlayeData.GeShock() == 0)
+        if (PlayeData.GetShock() == 0)
         {
             BattleController._instance.IsCloseShock = true;
             PlayeData.SetShock(1);
@@ -83,7 +83,7 @@ public class SetPanel : MonoBehaviour
     /// <summary>
     /// 音效设置
     /// </summary>
-    private void SetSonndImage(int index)
+    private void SetSoundImage(int index)
     {
         if (index == 0)
         {

@@ -99,7 +99,7 @@ public class UIMainPanel : MonoBehaviour {
         moveJoystick.enabled = false;
 
         //声音
-        if (PlayeData.GeSonnd() == 0)
+        if (PlayeData.GetSound() == 0)
         {
             AudioManager._instance.IsCloseAudio = false;
         }
@@ -108,7 +108,7 @@ public class UIMainPanel : MonoBehaviour {
             AudioManager._instance.IsCloseAudio = true;
         }
         //震动
-        if (PlayeData.GeShock()==0)
+        if (PlayeData.GetShock()==0)
         {
             BattleController._instance.IsCloseShock = false;
         }
