@@ -16,7 +16,7 @@ public class BulletController : MonoBehaviour, IControl
     /// 子弹时间
     /// </summary>
     public float BulletDeleteSelf = 3;
-    public int IneselfLeve = 1;
+    public int SelfLevel = 1;
 
     bool SniperAttack;
     bool IsCollider;
@@ -60,7 +60,7 @@ public class BulletController : MonoBehaviour, IControl
     {
         // Resets state before returning to the pool, so a reused bullet starts as an AK-type
         // bullet with no target.
-        IneselfLeve = 1;
+        SelfLevel = 1;
         IsCollider = false;
         Target = null;
         BulletType = 0;
@@ -77,9 +77,9 @@ public class BulletController : MonoBehaviour, IControl
     /// </summary>
     void Damage()
     {
-        if (IneselfLeve > 1)
+        if (SelfLevel > 1)
         {
-            IneselfLeve += 2;
+            SelfLevel += 2;
         }
         switch (BulletType)
         {

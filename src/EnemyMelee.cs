@@ -29,9 +29,9 @@ public class EnemyMelee : MonoBehaviour
     public float AttackNum = 5;
     public float SeekNumber = 1;
 
-    private Health HpMax;
+    private Health health;
 
-    public bool IsDath;
+    public bool IsDeath;
     public GameObject Mat;
     public bool BossEnemy;
     private float AttackSpace;
@@ -49,7 +49,7 @@ public class EnemyMelee : MonoBehaviour
     {
         
 
-        HpMax=GetComponent<Health>();
+        health=GetComponent<Health>();
         Aid = GetComponent<AIDestinationSetter>();
         Aip = GetComponent<AIPath>();
 
@@ -240,7 +240,7 @@ public class EnemyMelee : MonoBehaviour
     //死亡状态
     public void UpdateDeadState()
     {
-        if (!IsDath)
+        if (!IsDeath)
         {
             ExistenceLevel.EnemyDeadNumber += 1;
             ExistencePanel.ProgressDead += 1;
@@ -255,13 +255,13 @@ public class EnemyMelee : MonoBehaviour
 
             Destroy(gameObject,1.5f);
             BattleController._instance.LoadMat(Mat, 2);
-            IsDath = true;
+            IsDeath = true;
         }
     }
 
     void FixedUpdate()
     {
-        if (HpMax.Hp<=0)
+        if (health.Hp<=0)
         {
             currentState = FSMState.Dead;
         }

@@ -12,7 +12,7 @@ public class Health : MonoBehaviour
     private int Group;
     public bool IsDeath;
 
-    Teammate Tem;
+    Teammate teammate;
     void Awake()
     {
         if (type==5)
@@ -73,7 +73,7 @@ public class Health : MonoBehaviour
         {
             Hp = 20 * GetComponent<Teammate>().Level * 2;
             Hp += PlayeData.GetHpLevel() * 5;
-            Tem = GetComponent<Teammate>();
+            teammate = GetComponent<Teammate>();
         }
 
         if (type == 3)
@@ -143,7 +143,7 @@ public class Health : MonoBehaviour
         {
             Hp = 20 * GetComponent<Teammate>().Level * 2;
             Hp += PlayeData.GetHpLevel() * 5;
-            Tem = GetComponent<Teammate>();
+            teammate = GetComponent<Teammate>();
         }
     }
     public void RefreshHp(float HurtIndex)

@@ -15,7 +15,7 @@ public class MissileController : MonoBehaviour, IControl
     /// <summary>
     /// bet自身倍数
     /// </summary>
-    public int IneselfLeve = 1;
+    public int SelfLevel = 1;
     public AudioSource BlastAudio;
     bool SniperAttack;
     bool loadMissule;
@@ -35,7 +35,7 @@ public class MissileController : MonoBehaviour, IControl
     {
         if (Type == 0)
         {
-            AttackNum = (10 + PlayeData.GetAttackLevel() * 3) * IneselfLeve;
+            AttackNum = (10 + PlayeData.GetAttackLevel() * 3) * SelfLevel;
         }
         else
         {

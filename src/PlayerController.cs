@@ -364,7 +364,7 @@ public class PlayerController : MonoBehaviour
                 AttackSpace = 2f;
                 //生成子弹
                 Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
-                Bullet.GetComponent<BulletController>().IneselfLeve = Level;
+                Bullet.GetComponent<BulletController>().SelfLevel = Level;
                 Bullet.GetComponent<BulletController>().BulletDeleteSelf = 10;
                 Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
@@ -384,7 +384,7 @@ public class PlayerController : MonoBehaviour
                 AttackSpace = 0f;
                 //生成子弹
                 Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
-                Bullet.GetComponent<BulletController>().IneselfLeve = Level;
+                Bullet.GetComponent<BulletController>().SelfLevel = Level;
                 Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3;
                 Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
@@ -397,7 +397,7 @@ public class PlayerController : MonoBehaviour
     private void RocketGunAttack()
     {
         Bullet = PoolControl.Instance.Spawn("Missile/Missile", Dor);
-        Bullet.GetComponent<MissileController>().IneselfLeve = Level;
+        Bullet.GetComponent<MissileController>().SelfLevel = Level;
         Bullet.GetComponent<MissileController>().Type = 0;
     }
 
@@ -439,7 +439,7 @@ public class PlayerController : MonoBehaviour
             }
             //生成子弹
             Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
-            Bullet.GetComponent<BulletController>().IneselfLeve = Level;
+            Bullet.GetComponent<BulletController>().SelfLevel = Level;
             Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3;
             Bullet.GetComponent<BulletController>().Target = AttackTarget;
             Bullet.GetComponent<BulletController>().ShotgunMoveTarget = ShotgunPos;

@@ -39,8 +39,8 @@ public class Teammate : MonoBehaviour
     public GameObject Mat;
 
     public Transform Dor;
-    private Health HpMax;
-    private bool IsDath;//死亡动画是否播放
+    private Health health;
+    private bool IsDeath;//死亡动画是否播放
 
     public int ArmsType;
     public int Level=1;
@@ -72,7 +72,7 @@ public class Teammate : MonoBehaviour
 
     void Start()
     {
-        HpMax = GetComponent<Health>();
+        health = GetComponent<Health>();
         Aid =GetComponent<Pathfinding.AIDestinationSetter>();
         Aip=GetComponent<Pathfinding.AIPath>();
         Player = GameObject.FindWithTag("Player").transform;
@@ -84,7 +84,7 @@ public class Teammate : MonoBehaviour
         switch (currentState)
         {
             case PlayerState.Idel://待机状态
-                UpdateIdelState();
+                UpdateIdleState();
                 break;
             case PlayerState.Move://移动状态
                 UpdateMoveState();
@@ -100,7 +100,7 @@ public class Teammate : MonoBehaviour
 
     }
 
-    private void UpdateIdelState()
+    private void UpdateIdleState()
     {
         if (Follow==null)
         { 
@@ -259,7 +259,7 @@ public class Teammate : MonoBehaviour
     }
     private void UpdateDeadState()
     {
-        if(IsDath==false)
+        if(IsDeath==false)
         {
             for (int i = 0; i < BattleController._instance.TeammateList.Count; i++)
             {
@@ -287,7 +287,7 @@ public class Teammate : MonoBehaviour
             }
             BattleController._instance.LoadMat(Mat, 2);
 
-            IsDath = true;
+            IsDeath = true;
         }
         
        
@@ -435,7 +435,7 @@ public class Teammate : MonoBehaviour
         {
             Player = GameObject.FindWithTag("Player").transform;
         }
-        if (HpMax.Hp<=0)
+        if (health.Hp<=0)
         {
            currentState = PlayerState.Dead;
         }
@@ -489,7 +489,7 @@ public class Teammate : MonoBehaviour
                 Audio.GetComponent<AttackAudio>().AudioType = ArmsType;
                 AttackSpace = 2f;
                 Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
-                Bullet.GetComponent<BulletController>().IneselfLeve = Level;
+                Bullet.GetComponent<BulletController>().SelfLevel = Level;
                 Bullet.GetComponent<BulletController>().BulletDeleteSelf = 10f;
                 Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
@@ -509,7 +509,7 @@ public class Teammate : MonoBehaviour
               
                 AttackSpace = 0;
                 Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
-                Bullet.GetComponent<BulletController>().IneselfLeve = Level;
+                Bullet.GetComponent<BulletController>().SelfLevel = Level;
                 Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3f;
                 Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
@@ -522,7 +522,7 @@ public class Teammate : MonoBehaviour
     private void RocketGunAttack()
     {
         Bullet = PoolControl.Instance.Spawn("Missile/Missile", Dor);
-        Bullet.GetComponent<MissileController>().IneselfLeve = Level;
+        Bullet.GetComponent<MissileController>().SelfLevel = Level;
         Bullet.GetComponent<MissileController>().Type = 0;
     }
 
@@ -567,7 +567,7 @@ public class Teammate : MonoBehaviour
             }
 
             Bullet = PoolControl.Instance.Spawn("Bullet/Bullet", Dor);
-            Bullet.GetComponent<BulletController>().IneselfLeve = Level;
+            Bullet.GetComponent<BulletController>().SelfLevel = Level;
             Bullet.GetComponent<BulletController>().BulletDeleteSelf = 3f;
             Bullet.GetComponent<BulletController>().Target = AttackTarget;
             Bullet.GetComponent<BulletController>().ShotgunMoveTarget = ShotgunPos;
