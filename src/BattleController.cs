@@ -62,7 +62,7 @@ public class BattleController : MonoBehaviour
     private DateTime today;
     private DateTime lastDay;
     private int IntervalTime; //时间间隔秒
-    private float TasktimeSpend = (3600*24); //任务倒计时时间
+    private float TaskTimeSpend = (3600*24); //任务倒计时时间
     private bool IsOffLine;
 
     public int CurrIndex;
@@ -113,7 +113,7 @@ public class BattleController : MonoBehaviour
         // that ran out, because startTime saves 0 when it ends.
         if (PlayeData.GetTimeTaskCountDown() == 0)
         {
-            PlayeData.SetTimeTaskCountDown(TasktimeSpend);
+            PlayeData.SetTimeTaskCountDown(TaskTimeSpend);
         }
         for (int i = 0; i < PlayeData.GetTaskTargetData().Length; i++)
         {
@@ -297,7 +297,7 @@ public class BattleController : MonoBehaviour
                 IntervalTime = GetSubMinutes(lastDay, DateTime.Now);
                 UIManger._instance.OfflineRevenuePanel.SetActive(true);
                 UIManger._instance.OfflineRevenuePanel.GetComponent<OfflineRevenue>().IsOfflineRevenue = true;
-                UIManger._instance.OfflineRevenuePanel.GetComponent<OfflineRevenue>().IsOfflineTime = IntervalTime;
+                UIManger._instance.OfflineRevenuePanel.GetComponent<OfflineRevenue>().OfflineTime = IntervalTime;
             }
         }
     }
@@ -324,7 +324,7 @@ public class BattleController : MonoBehaviour
     {
         PlayerPrefs.DeleteKey("TimeTaskNowData");
         PlayerPrefs.DeleteKey("TimeTaskCountDownData");
-        PlayeData.SetTimeTaskCountDown(TasktimeSpend);
+        PlayeData.SetTimeTaskCountDown(TaskTimeSpend);
         Task_IntervalTime = 0;
     }
     /// <summary>

@@ -43,13 +43,13 @@ public class CameraShareScript : MonoBehaviour
 
     void Start()
     {
-        Camera MainCameral = GetComponent<Camera>();
+        Camera mainCamera = GetComponent<Camera>();
         // Must hold 32 entries, one per layer; a 0 entry keeps the far clip plane. NameToLayer
         // gives -1 for a missing layer, which would throw here.
         float[] distances = new float[32];
         distances[LayerMask.NameToLayer("Enemy")] = 35f;
         distances[LayerMask.NameToLayer("Teammate")] = 30f;
-        MainCameral.layerCullDistances = distances;
+        mainCamera.layerCullDistances = distances;
 
     }
 

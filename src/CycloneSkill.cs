@@ -9,13 +9,13 @@ public class CycloneSkill : MonoBehaviour
     {
         Effect.Play();
         this.GetComponent<SphereCollider>().enabled = true;
-        Invoke("DisClose", 0.1f);  
+        Invoke("CloseCollider", 0.1f);  
     }
     private void OnDisable()
     {
         SurvivalNum = 0.5f;
     }
-    private void DisClose()
+    private void CloseCollider()
     {
         this.GetComponent<SphereCollider>().enabled = false;
     }

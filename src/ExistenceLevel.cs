@@ -41,7 +41,7 @@ public class ExistenceLevel : MonoBehaviour
     Transform TeammatePos;//临时队友生成点
 
     public static int TeammateNum;//队友数量
-    int LoadEnemyNume = 0;//生产过的怪物数量
+    int LoadEnemyNum = 0;//生产过的怪物数量
     public static int EnemyDeadNumber;//死亡怪物数量
     bool iswin;
     public static int ExistenceIndex;
@@ -133,7 +133,7 @@ public class ExistenceLevel : MonoBehaviour
         {
             return;
         }
-        if (BattleController._instance.EnemyList.Count == 0 && LoadEnemyNume == WaveEnemyNumber)
+        if (BattleController._instance.EnemyList.Count == 0 && LoadEnemyNum == WaveEnemyNumber)
         {
             if (WaveNum <= WaveNumber)
             {
@@ -148,7 +148,7 @@ public class ExistenceLevel : MonoBehaviour
                 }
             }
             EnemyDeadNumber = 0;
-            LoadEnemyNume = 0;
+            LoadEnemyNum = 0;
             Debug.Log("当前波数" + WaveNum);
         }
         delayTime -= Time.deltaTime;
@@ -173,7 +173,7 @@ public class ExistenceLevel : MonoBehaviour
         {
             IsLoadEnemy = false;
         }
-        if (IsLoadEnemy && LoadEnemyNume < WaveEnemyNumber)
+        if (IsLoadEnemy && LoadEnemyNum < WaveEnemyNumber)
         {
             LoadEnemy();
         }
@@ -325,7 +325,7 @@ public class ExistenceLevel : MonoBehaviour
             go1.transform.SetParent(EnemyObj);
             BattleController._instance.EnemyList.Add(go1);
             EnemyPos = null;
-            LoadEnemyNume++;
+            LoadEnemyNum++;
         }
         else
         {

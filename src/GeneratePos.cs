@@ -41,7 +41,7 @@ public class GeneratePos : MonoBehaviour
     /// <summary>
     /// 销毁宝箱使用的
     /// </summary>
-    public void OnDyesty(GameObject obj)
+    public void OnDestroyObj(GameObject obj)
     {
         // Angles are reset before relaying because LoadPosL adds to them on every call.
         angleIndex1 = 90;
@@ -150,10 +150,10 @@ public class GeneratePos : MonoBehaviour
     /// <param name="pos"></param>
     public void Load(Transform pos)
     {
-        var ak47 = Instantiate(Resources.Load("Player _1")) as GameObject;
-        ak47.transform.SetParent(pos);
-        ak47.transform.localPosition = Vector3.zero;
-        ak47.transform.localEulerAngles = Vector3.zero;
+        var teammate = Instantiate(Resources.Load("Player _1")) as GameObject;
+        teammate.transform.SetParent(pos);
+        teammate.transform.localPosition = Vector3.zero;
+        teammate.transform.localEulerAngles = Vector3.zero;
     }
 
 }

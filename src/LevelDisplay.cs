@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class LevelDisplay : MonoBehaviour
 {
     public int Type;
-    public int leveNum;    
+    public int levelNum;    
     public int IsComplete;
     public List<GameObject> Icon;
     // Start is called before the first frame update
@@ -25,12 +25,12 @@ public class LevelDisplay : MonoBehaviour
             Icon[Type - 1].SetActive(true);
         }
 
-        if (leveNum == PlayeData.GetLevel())
+        if (levelNum == PlayeData.GetLevel())
         {
             LoadSprite(1);
 
         }
-        else if (leveNum < PlayeData.GetLevel())
+        else if (levelNum < PlayeData.GetLevel())
         {
             LoadSprite(2);
         }

@@ -7,9 +7,9 @@ public class MineBlast : MonoBehaviour
     void Start()
     {
         AttackNum = (10 + PlayeData.GetAttackLevel() * 3) * PlayeData.GetCharacterLevel() * 2;
-        Invoke("DesteryObj", 0.5f);
+        Invoke("DestroyObj", 0.5f);
     }
-    private void DesteryObj()
+    private void DestroyObj()
     {
         Destroy(this.transform.parent.gameObject);
         BattleController._instance.AntitankGrenadeNum = 0;

@@ -18,7 +18,7 @@ public class MissileController : MonoBehaviour, IControl
     public int SelfLevel = 1;
     public AudioSource BlastAudio;
     bool SniperAttack;
-    bool loadMissule;
+    bool loadMissile;
     /// <summary>
     /// Flight lasts 3 s; after a hit the blast stays for 0.8 s before the missile returns to the
     /// pool.
@@ -29,7 +29,7 @@ public class MissileController : MonoBehaviour, IControl
     void Start()
     {
         Damage();
-        loadMissule = true;
+        loadMissile = true;
     }
     void Damage()
     {
@@ -50,7 +50,7 @@ public class MissileController : MonoBehaviour, IControl
             transform.Translate(Vector3.forward * Time.deltaTime * Speed);
         }
 
-        if (loadMissule)
+        if (loadMissile)
         {
             DeleteTime -= Time.deltaTime;
             if (DeleteTime <= 0)
@@ -77,7 +77,7 @@ public class MissileController : MonoBehaviour, IControl
     /// </summary>
     public void Spawn()
     {
-        loadMissule = true;
+        loadMissile = true;
         SniperAttack = false;
         BlastEffect.SetActive(false);
         BlastEffect.GetComponent<MissileBlast>().Type = 0;
@@ -92,7 +92,7 @@ public class MissileController : MonoBehaviour, IControl
         // The missile body is made visible again and the timers restored before pooling, since the
         // hit hid the body.
         Missile.SetActive(true);
-        loadMissule = false;
+        loadMissile = false;
         DeleteTime = 3f;
         IsCollider = false;
         DeleteColTime = 0.8f;

@@ -5,7 +5,7 @@ using System;
 public class OfflineRevenue : MonoBehaviour
 {
 	public bool IsOfflineRevenue=false;
-	public int IsOfflineTime=0;
+	public int OfflineTime=0;
 	public Text RevenueGoldText;
 	public Text AdsRevenueGoldText;
 	int GoldNum=0;
@@ -24,7 +24,7 @@ public class OfflineRevenue : MonoBehaviour
 			// Cleared first, so each raise credits gold once.
 			IsOfflineRevenue = false;
 			// Ten gold per unit, capped at 5500: 300 gives 3000.
-			GoldNum = IsOfflineTime*10;
+			GoldNum = OfflineTime*10;
 			if (GoldNum >=5500)
 			{
 				GoldNum = 5500;

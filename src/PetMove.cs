@@ -21,7 +21,7 @@ public class PetMove : MonoBehaviour
         if (player != null)
         {
             float distance = Vector3.Distance(player.position, transform.position);
-            PetSmothFlow();
+            PetSmoothFollow();
             transform.LookAt(player.position);
         }
        
@@ -36,7 +36,7 @@ public class PetMove : MonoBehaviour
     /// <summary>
     /// 宠物平滑流动
     /// </summary>
-    private void PetSmothFlow()
+    private void PetSmoothFollow()
     {
         // Moves a fraction deltaTime * speed of the remaining gap each frame, e.g. 0.016 * 1 =
         // 1.6%, so the pet slows as it closes in.

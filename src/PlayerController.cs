@@ -13,7 +13,7 @@ public class PlayerController : MonoBehaviour
  
     private ETCJoystick moveJoystick;
     public Animator animator;
-    private Rigidbody mmRigidbody;
+    private Rigidbody m_Rigidbody;
 
     public float moveSpeed = 6;
     public int Level = 1;
@@ -71,7 +71,7 @@ public class PlayerController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        mmRigidbody = GetComponent<Rigidbody>();
+        m_Rigidbody = GetComponent<Rigidbody>();
         chController = GetComponent<CharacterController>();
         moveJoystick = ETCInput.GetControlJoystick("moveJoystick");
         moveJoystick.onMove.AddListener(OnMove);
@@ -583,18 +583,18 @@ public class PlayerController : MonoBehaviour
             return;
         }
         float distance = Mathf.Infinity;
-        foreach (GameObject chenji in BattleController._instance.EnemyList)
+        foreach (GameObject enemy in BattleController._instance.EnemyList)
         {
-            if (chenji != null)
+            if (enemy != null)
             {
-                Vector3 diff = chenji.transform.position - transform.position;
+                Vector3 diff = enemy.transform.position - transform.position;
                 float curDistance = diff.sqrMagnitude;
                 if (curDistance < distance)
                 {
                     //判断人物与敌人的距离是否相近
-                    if (Vector3.Distance(chenji.transform.position, transform.position) < AttackNumber)
+                    if (Vector3.Distance(enemy.transform.position, transform.position) < AttackNumber)
                     {
-                        AttackTarget = chenji.transform;
+                        AttackTarget = enemy.transform;
                     }
                     distance = curDistance;
                 }

@@ -3,13 +3,13 @@ using UnityEngine;
 
 public class PosTesting : MonoBehaviour
 {
-    float dtim = 0.5f;
-    private bool IsPen;
+    float DeadTime = 0.5f;
+    private bool IsOnGround;
 
     // Start is called before the first frame update
     void Start()
     {
-        Invoke("Dead", 0.5f);
+        Invoke("Dead", DeadTime);
     }
 
     // Update is called once per frame
@@ -20,7 +20,7 @@ public class PosTesting : MonoBehaviour
 
     private void Dead()
     {
-        if (!IsPen)
+        if (!IsOnGround)
         {
             if (BattleController.LevelType == 4)
             {
@@ -45,7 +45,7 @@ public class PosTesting : MonoBehaviour
         }
         if (collider.gameObject.layer == 9)
         {
-            IsPen = true;
+            IsOnGround = true;
         }
     }
 }

@@ -93,8 +93,8 @@ public class RectGuidanceController : MonoBehaviour, ICanvasRaycastFilter
         float targetCenterWorldPosX = _corners[0].x + (_corners[3].x - _corners[0].x) / 2;
         float targetCenterWorldPosY = _corners[0].y + (_corners[1].y - _corners[0].y) / 2;
         Vector3 targetCenter = new Vector3(targetCenterWorldPosX, targetCenterWorldPosY, 0);
-        Vector2 targetCenterCanvsPos = WorldToCanvasPos(canvas, targetCenter);
-        _center = new Vector4(targetCenterCanvsPos.x, targetCenterCanvsPos.y, 0, 0);
+        Vector2 targetCenterCanvasPos = WorldToCanvasPos(canvas, targetCenter);
+        _center = new Vector4(targetCenterCanvasPos.x, targetCenterCanvasPos.y, 0, 0);
         _material = GetComponent<Image>().material;
         _material.SetVector("_Center", _center);
 
@@ -106,11 +106,11 @@ public class RectGuidanceController : MonoBehaviour, ICanvasRaycastFilter
             {
                 if (i % 2 == 0)
                 {
-                    _currentOffsetX = Mathf.Max(Vector3.Distance(WorldToCanvasPos(canvas, _corners[i]), targetCenterCanvsPos), _currentOffsetX);
+                    _currentOffsetX = Mathf.Max(Vector3.Distance(WorldToCanvasPos(canvas, _corners[i]), targetCenterCanvasPos), _currentOffsetX);
                 }
                 else
                 {
-                    _currentOffsetY = Mathf.Max(Vector3.Distance(WorldToCanvasPos(canvas, _corners[i]), targetCenterCanvsPos), _currentOffsetY);
+                    _currentOffsetY = Mathf.Max(Vector3.Distance(WorldToCanvasPos(canvas, _corners[i]), targetCenterCanvasPos), _currentOffsetY);
                 }
             }
         }

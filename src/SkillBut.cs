@@ -37,7 +37,7 @@ public class SkillBut : MonoBehaviour
         //启用介绍底部
         Introduce.gameObject.SetActive(true);
 
-        LoadSkillintroduce(SkillID);
+        LoadSkillIntroduce(SkillID);
         //未按下按钮隐藏标志
         for (int i = 0; i < Skill.Count; i++)
         {
@@ -53,7 +53,7 @@ public class SkillBut : MonoBehaviour
     /// <summary>
     /// 载入技能介绍
     /// </summary>
-    void LoadSkillintroduce(int index)
+    void LoadSkillIntroduce(int index)
     {
         Sprite g = Resources.Load<Sprite>("Skill/Introduce/" + index);
         Introduce.sprite = g;

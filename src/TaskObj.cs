@@ -60,10 +60,10 @@ public class TaskObj : MonoBehaviour
     {
         PlayeData.AddGold(int.Parse(GoldTxt.text));
         PlayeData.SetCompleteTaskNum(PlayeData.GetCompleteTaskNum() + 1);
-        int[] TaskMog = PlayeData.GetTaskTargetData();
+        int[] TaskTarget = PlayeData.GetTaskTargetData();
         Debug.Log(ID + "完成任务ID");
-        TaskMog[ID] = 999999;
-        PlayeData.SetTaskTargetData(TaskMog);
+        TaskTarget[ID] = 999999;
+        PlayeData.SetTaskTargetData(TaskTarget);
         Ads.SetActive(true);
     }
     //========================================广告==========================================
@@ -79,11 +79,11 @@ public class TaskObj : MonoBehaviour
     {
         Ads.SetActive(false);
         //刷新完任务立马隐藏
-        string[] TaskMog = PlayeData.GetTaskIDData();
+        string[] TaskIDs = PlayeData.GetTaskIDData();
         //任务所有ID
-        string SaveTaskOne = TaskMog[0];
-        string SaveTaskTwo = TaskMog[1];
-        string SaveTaskThree = TaskMog[2];
+        string SaveTaskOne = TaskIDs[0];
+        string SaveTaskTwo = TaskIDs[1];
+        string SaveTaskThree = TaskIDs[2];
         //所有任务ID
         TaskID = new List<int> { 0, 1, 2, 3, 4, 5, 6, 7 };
 
@@ -94,29 +94,29 @@ public class TaskObj : MonoBehaviour
 
         //刷新完当前任务随机出来的任务
         int index = Random.Range(0, TaskID.Count);
-        for (int i = 0; i < TaskMog.Length; i++)
+        for (int i = 0; i < TaskIDs.Length; i++)
         {
-            if (TaskMog[i] == ID.ToString())
+            if (TaskIDs[i] == ID.ToString())
             {
-                TaskMog[i] = TaskID[index].ToString();
-                PlayeData.SetTaskIDData(TaskMog);
+                TaskIDs[i] = TaskID[index].ToString();
+                PlayeData.SetTaskIDData(TaskIDs);
             }
 
         }
         //=============================================================
         //在刷新完任务数据保存的时候，没有被刷新的数据，将数据进行保存，如果数据小于原有数据，不保存
-        int[] ShitData = PlayeData.GetTaskTargetData();
+        int[] TaskTarget = PlayeData.GetTaskTargetData();
         //刷新完任务数据保存的改变
-        ShitData[ID] = 0;
-        for (int i = 0; i < ShitData.Length; i++)
+        TaskTarget[ID] = 0;
+        for (int i = 0; i < TaskTarget.Length; i++)
         {
             if (i != int.Parse(SaveTaskOne) && i != int.Parse(SaveTaskTwo) && i != int.Parse(SaveTaskThree))
             {
-                ShitData[i] = 0;
+                TaskTarget[i] = 0;
             }
         }
-        PlayeData.SetTaskTargetData(ShitData);
-        Debug.Log(TaskID[index] + "============================" + ShitData);
+        PlayeData.SetTaskTargetData(TaskTarget);
+        Debug.Log(TaskID[index] + "============================" + TaskTarget);
         ID = TaskID[index];
         //任务文本
         TaskIntroduceTxt.text = TaskIntroduce[ID];

@@ -271,7 +271,7 @@ public class Teammate : MonoBehaviour
                     animator.SetInteger("State", 3);
                     DathEffect.SetActive(true);
                     AudioManager._instance.PlayPlayerDeathAudioClick();
-                    GeneratePos._instance.OnDyesty(Follow.gameObject);
+                    GeneratePos._instance.OnDestroyObj(Follow.gameObject);
                     Destroy(this.gameObject, 3f);
                     BattleController._instance.TeammateList.RemoveAt(i);
                 }
@@ -403,7 +403,7 @@ public class Teammate : MonoBehaviour
             {
                
 
-                GeneratePos._instance.OnDyesty(Follow.gameObject);
+                GeneratePos._instance.OnDestroyObj(Follow.gameObject);
 
                 BattleController._instance.TeammateList.Remove(this.gameObject);
                 Destroy(this.gameObject);

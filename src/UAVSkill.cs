@@ -16,7 +16,7 @@ public class UAVSkill : MonoBehaviour
 
     public Transform Dor;
 
-    private Rigidbody mmRigidbody;
+    private Rigidbody m_Rigidbody;
     private int loadindex; 
     // Start is called before the first frame update
     void Start()
@@ -27,7 +27,7 @@ public class UAVSkill : MonoBehaviour
             transform.SetParent(BattleController._instance.LevelObj.transform);
             transform.position = new Vector3(Follow.position.x, 5, Follow.position.z);
         }  
-        mmRigidbody = GetComponent<Rigidbody>();
+        m_Rigidbody = GetComponent<Rigidbody>();
     }
 
     // Update is called once per frame
@@ -39,12 +39,12 @@ public class UAVSkill : MonoBehaviour
         {
             if (loadindex == 0)
             {
-                mmRigidbody.DOMove(Follow.position, 0.0f, false);
+                m_Rigidbody.DOMove(Follow.position, 0.0f, false);
                 loadindex++;
             }
             else
             {
-                mmRigidbody.DOMove(Follow.position, 2.0f, false);
+                m_Rigidbody.DOMove(Follow.position, 2.0f, false);
             }
         }
            

@@ -9,9 +9,9 @@ public class UIMainPanel : MonoBehaviour {
     //进度条显示
     public List<string> LevelDisplay;
 
-    private int leveNum = 24;
-    private float LeveTwo = 1.2f;
-    private float LeveThree = 1.4f;
+    private int levelNum = 24;
+    private float LevelTwo = 1.2f;
+    private float LevelThree = 1.4f;
 
     /// <summary>
     /// 任务判断
@@ -45,7 +45,7 @@ public class UIMainPanel : MonoBehaviour {
     public Text AttackLevel;
     public Text HpLevel;
     public Text PlayLevel;
-    int ComatEffectivenessNum;
+    int CombatEffectivenessNum;
 
    int GoldTeammate;
     int GoldAttack ;
@@ -196,7 +196,7 @@ public class UIMainPanel : MonoBehaviour {
             {
                 DisplayIndex++;
                 NoviceGuide[i].GetComponent<LevelDisplay>().Type = int.Parse(DisplayList[i]);
-                NoviceGuide[i].GetComponent<LevelDisplay>().leveNum = PlayeData.GetNextLevelNum() - DisplayIndex;
+                NoviceGuide[i].GetComponent<LevelDisplay>().levelNum = PlayeData.GetNextLevelNum() - DisplayIndex;
             }
             NoviceGuideObj.SetActive(true);
             NoviceGuideObj_1.SetActive(false);
@@ -207,7 +207,7 @@ public class UIMainPanel : MonoBehaviour {
             {
                 DisplayIndex++;
                 NoviceGuide_1[i].GetComponent<LevelDisplay>().Type = int.Parse(DisplayList[i]);
-                NoviceGuide_1[i].GetComponent<LevelDisplay>().leveNum = PlayeData.GetNextLevelNum() - DisplayIndex;
+                NoviceGuide_1[i].GetComponent<LevelDisplay>().levelNum = PlayeData.GetNextLevelNum() - DisplayIndex;
             }
             NoviceGuideObj.SetActive(false);
             NoviceGuideObj_1.SetActive(true);
@@ -260,19 +260,19 @@ public class UIMainPanel : MonoBehaviour {
     /// </summary>
     public void LoadTeammate()
     {
-        leveNum = PlayeData.GetCharacterLevel();
-        ThreeTeammate = leveNum / 25;
-        TwoTeammate = (leveNum - ThreeTeammate * 25) / 5;
-        OneTeammate = leveNum - ((ThreeTeammate * 25) + (TwoTeammate * 5));
+        levelNum = PlayeData.GetCharacterLevel();
+        ThreeTeammate = levelNum / 25;
+        TwoTeammate = (levelNum - ThreeTeammate * 25) / 5;
+        OneTeammate = levelNum - ((ThreeTeammate * 25) + (TwoTeammate * 5));
         //UI加载
-        UpdateComatEffectiveness();
+        UpdateCombatEffectiveness();
 
 
         //主角
         if  (ThreeTeammate>=1)
         {
             BattleController._instance.m_Player.GetComponent<PlayerController>().Level = 3;
-            BattleController._instance.m_Player.transform.localScale = new Vector3(LeveThree, LeveThree,LeveThree);
+            BattleController._instance.m_Player.transform.localScale = new Vector3(LevelThree, LevelThree,LevelThree);
             ThreeTeammate--;
         }
         //剩余3级
@@ -290,7 +290,7 @@ public class UIMainPanel : MonoBehaviour {
             if (TwoTeammate > 0)
             {
                 BattleController._instance.m_Player.GetComponent<PlayerController>().Level = 2;
-                BattleController._instance.m_Player.transform.localScale = new Vector3(LeveTwo, LeveTwo, LeveTwo);
+                BattleController._instance.m_Player.transform.localScale = new Vector3(LevelTwo, LevelTwo, LevelTwo);
                 TwoTeammate--;
 
             }
@@ -323,7 +323,7 @@ public class UIMainPanel : MonoBehaviour {
 
 
         //初始化主角血量
-        LevelUpdataHp(BattleController._instance.m_Player, BattleController._instance.m_Player.GetComponent<PlayerController>().Level);
+        LevelUpdateHp(BattleController._instance.m_Player, BattleController._instance.m_Player.GetComponent<PlayerController>().Level);
 
     }
 
@@ -349,8 +349,8 @@ public class UIMainPanel : MonoBehaviour {
         HpNum.text = GoldHp.ToString();
 
         PlayLevel.text= "LEVEL " + PlayeData.GetLevel().ToString();
-        ComatEffectiveness.text = ComatEffectivenessNum.ToString();
-        CopyComatEffectiveness.text = ComatEffectivenessNum.ToString();
+        ComatEffectiveness.text = CombatEffectivenessNum.ToString();
+        CopyComatEffectiveness.text = CombatEffectivenessNum.ToString();
 
         if (UIManger._instance.NoviceGuidePanel.activeSelf)
         {
@@ -522,24 +522,24 @@ public class UIMainPanel : MonoBehaviour {
             SynthesisOne();
         }
         //二级合体
-        if (GetGetTeammateTwo() == 5)
+        if (GetTeammateTwo() == 5)
         {
             SynthesisTwo();
         }
 
-        UpdateComatEffectiveness();
+        UpdateCombatEffectiveness();
 
     }
     /// <summary>
     /// 总战斗力
     /// </summary>
-    void UpdateComatEffectiveness()
+    void UpdateCombatEffectiveness()
     {
-        leveNum = PlayeData.GetCharacterLevel();
-        ThreeTeammate = leveNum / 25;
-        TwoTeammate = (leveNum - ThreeTeammate * 25) / 5;
-        OneTeammate = leveNum - ((ThreeTeammate * 25) + (TwoTeammate * 5));
-        ComatEffectivenessNum = (OneTeammate * 250) + (TwoTeammate * 1250 )+(ThreeTeammate * 6250)+(PlayeData.GetAttackLevel()*10)+ (PlayeData.GetHpLevel()*20);
+        levelNum = PlayeData.GetCharacterLevel();
+        ThreeTeammate = levelNum / 25;
+        TwoTeammate = (levelNum - ThreeTeammate * 25) / 5;
+        OneTeammate = levelNum - ((ThreeTeammate * 25) + (TwoTeammate * 5));
+        CombatEffectivenessNum = (OneTeammate * 250) + (TwoTeammate * 1250 )+(ThreeTeammate * 6250)+(PlayeData.GetAttackLevel()*10)+ (PlayeData.GetHpLevel()*20);
     }
     public void OnAddAttack()
     {
@@ -555,7 +555,7 @@ public class UIMainPanel : MonoBehaviour {
             PlayeData.deleteGold(GoldAttack);
             //升级特效
             LevelEffect(AttackBut.transform.position);
-            UpdateComatEffectiveness();
+            UpdateCombatEffectiveness();
 
         }
     }
@@ -570,7 +570,7 @@ public class UIMainPanel : MonoBehaviour {
             UpdateHp();
             //升级特效
             LevelEffect(HpBut.transform.position);
-            UpdateComatEffectiveness();
+            UpdateCombatEffectiveness();
         }
     }
     /// <summary>
@@ -612,14 +612,14 @@ public class UIMainPanel : MonoBehaviour {
 
         if (level==2)
         {
-            Obj.transform.localScale = new Vector3(LeveTwo, LeveTwo, LeveTwo);
+            Obj.transform.localScale = new Vector3(LevelTwo, LevelTwo, LevelTwo);
         }
         else if (level==3)
         {
-            Obj.transform.localScale = new Vector3(LeveThree, LeveThree, LeveThree);
+            Obj.transform.localScale = new Vector3(LevelThree, LevelThree, LevelThree);
 
         }
-        LevelUpdataHp(Obj, Obj.GetComponent<Teammate>().Level);
+        LevelUpdateHp(Obj, Obj.GetComponent<Teammate>().Level);
 
     }
   
@@ -641,7 +641,7 @@ public class UIMainPanel : MonoBehaviour {
             OneTeammate++;
         return OneTeammate;
     }
-    int GetGetTeammateTwo()
+    int GetTeammateTwo()
     {
 
         TwoTeammate = 0;
@@ -676,10 +676,10 @@ public class UIMainPanel : MonoBehaviour {
         if (BattleController._instance.m_Player.GetComponent<PlayerController>().Level == 1)
         {
             BattleController._instance.m_Player.GetComponent<PlayerController>().Level = 2;
-            BattleController._instance.m_Player.transform.localScale = new Vector3(LeveTwo, LeveTwo, LeveTwo);
+            BattleController._instance.m_Player.transform.localScale = new Vector3(LevelTwo, LevelTwo, LevelTwo);
             BattleController._instance.m_Player.GetComponent<PlayerController>().LevelEffect.SetActive(true);
             BattleController._instance.m_Player.GetComponent<PlayerController>().MERGEEffect.SetActive(true);
-            LevelUpdataHp(BattleController._instance.m_Player, 2);
+            LevelUpdateHp(BattleController._instance.m_Player, 2);
             for (int j = 0; j < BattleController._instance.TeammateList.Count; j++)
             {
                 if (BattleController._instance.TeammateList [j].GetComponent<Teammate>().Level == 1)
@@ -700,12 +700,12 @@ public class UIMainPanel : MonoBehaviour {
                     if (BattleController._instance.TeammateList[i].GetComponent<Teammate>().Level == 1)
                     {
                         sum--;
-                        BattleController._instance.TeammateList[i].transform.localScale = new Vector3(LeveTwo, LeveTwo, LeveTwo);
+                        BattleController._instance.TeammateList[i].transform.localScale = new Vector3(LevelTwo, LevelTwo, LevelTwo);
                         BattleController._instance.TeammateList[i].GetComponent<Teammate>().Level = 2;
                         BattleController._instance.TeammateList[i].GetComponent<Teammate>().LevelEffect.SetActive(true);
                         BattleController._instance.TeammateList[i].GetComponent<Teammate>().SynthesisEffect.SetActive(false);
                         BattleController._instance.TeammateList[i].GetComponent<Teammate>().SynthesisEffect.SetActive(true);
-                        LevelUpdataHp(BattleController._instance.TeammateList[i], 2);
+                        LevelUpdateHp(BattleController._instance.TeammateList[i], 2);
                     }
                 }
                 else
@@ -726,14 +726,14 @@ public class UIMainPanel : MonoBehaviour {
     /// </summary>
     void SynthesisTwo()
     {
-        int sum = GetGetTeammateTwo();
+        int sum = GetTeammateTwo();
         if ( BattleController._instance.m_Player.GetComponent<PlayerController>().Level == 2)
         {
             BattleController._instance.m_Player.GetComponent<PlayerController>().Level = 3;
-            BattleController._instance.m_Player.transform.localScale = new Vector3(LeveThree, LeveThree, LeveThree);
+            BattleController._instance.m_Player.transform.localScale = new Vector3(LevelThree, LevelThree, LevelThree);
             BattleController._instance.m_Player.GetComponent<PlayerController>().LevelEffect.SetActive(true);
             BattleController._instance.m_Player.GetComponent<PlayerController>().MERGEEffect.SetActive(true);
-            LevelUpdataHp(BattleController._instance.m_Player, 3);
+            LevelUpdateHp(BattleController._instance.m_Player, 3);
             for (int j = 0; j < BattleController._instance.TeammateList.Count; j++)
             {
                 if (BattleController._instance.TeammateList [j].GetComponent<Teammate>().Level == 2)
@@ -754,12 +754,12 @@ public class UIMainPanel : MonoBehaviour {
                     if (BattleController._instance.TeammateList[i].GetComponent<Teammate>().Level == 2)
                     {
                         sum--;
-                        BattleController._instance.TeammateList[i].transform.localScale = new Vector3(LeveThree, LeveThree, LeveThree);
+                        BattleController._instance.TeammateList[i].transform.localScale = new Vector3(LevelThree, LevelThree, LevelThree);
                         BattleController._instance.TeammateList[i].GetComponent<Teammate>().Level = 3;
                         BattleController._instance.TeammateList[i].GetComponent<Teammate>().LevelEffect.SetActive(true);
                         BattleController._instance.TeammateList[i].GetComponent<Teammate>().SynthesisEffect.SetActive(false);
                         BattleController._instance.TeammateList[i].GetComponent<Teammate>().SynthesisEffect.SetActive(true);
-                        LevelUpdataHp(BattleController._instance.TeammateList[i], 3);
+                        LevelUpdateHp(BattleController._instance.TeammateList[i], 3);
                     }
                 }
                 else
@@ -802,7 +802,7 @@ public class UIMainPanel : MonoBehaviour {
         }
 
     }
-    void LevelUpdataHp(GameObject obj,int level)
+    void LevelUpdateHp(GameObject obj,int level)
     {
         int main = 20 * level * 2;
         obj.GetComponent<Health>().Hp = main + (PlayeData.GetHpLevel() * 5);

@@ -41,7 +41,7 @@ public class UIWinPanel : MonoBehaviour
     /// Boss tip countdown; it is only reset in OnClose after a boss stage (type 3), so the next
     /// boss win shows the tip for 3.5 seconds again.
     /// </summary>
-    float BoosWinTime = 3.5f;
+    float BossWinTime = 3.5f;
     // Update is called once per frame  
     void Update()
     {
@@ -52,8 +52,8 @@ public class UIWinPanel : MonoBehaviour
 
         if (BattleController.LevelType == 3)
         {
-            BoosWinTime -= Time.deltaTime;
-            if (BoosWinTime <= 0)
+            BossWinTime -= Time.deltaTime;
+            if (BossWinTime <= 0)
             {
                 BoosWin.SetActive(false);
             }
@@ -208,7 +208,7 @@ public class UIWinPanel : MonoBehaviour
     {
 
         CopyReward.SetActive(false);
-        SwithLevel();
+        SwitchLevel();
     }
 
     /// <summary>  
@@ -227,7 +227,7 @@ public class UIWinPanel : MonoBehaviour
             }
             else
             {
-                SwithLevel();
+                SwitchLevel();
             }
             CopyWin.SetActive(false);
         }
@@ -235,7 +235,7 @@ public class UIWinPanel : MonoBehaviour
         {
             if (BattleController.LevelType == 3)//BOSS発生
             {
-                BoosWinTime = 3.5f;
+                BossWinTime = 3.5f;
             }
             if (PlayeData.GetLevel() == 5)//第5関に入ら後、チュートリアルを再開
             {
@@ -245,7 +245,7 @@ public class UIWinPanel : MonoBehaviour
             {
                 UIManger._instance.NoviceGuidePanel.SetActive(true);
             }
-            SwithLevel();
+            SwitchLevel();
         }
         if (index != 1)
         {
@@ -257,7 +257,7 @@ public class UIWinPanel : MonoBehaviour
     /// <summary>
     /// 进入新祂关卡
     /// </summary>
-    private void SwithLevel()
+    private void SwitchLevel()
     {
         // DestroyImmediate removes the old player before LoadPlayer creates the new one, so both
         // never exist together.
@@ -282,9 +282,9 @@ public class UIWinPanel : MonoBehaviour
             number = 5;
             for (int i = 0; i < index; i++)
             {
-                Sprite temoIcon= Resources.Load<Sprite>("Skill/" + number);
+                Sprite icon= Resources.Load<Sprite>("Skill/" + number);
                 UnlockListIcon[i].gameObject.SetActive(true);
-                UnlockListIcon[i].sprite = temoIcon;
+                UnlockListIcon[i].sprite = icon;
                 number++;
             }
         }else if (level == 2)
@@ -292,9 +292,9 @@ public class UIWinPanel : MonoBehaviour
             number = 8;
             for (int i = 0; i < index; i++)
             {
-                Sprite temoIcon = Resources.Load<Sprite>("Skill/" + number);
+                Sprite icon = Resources.Load<Sprite>("Skill/" + number);
                 UnlockListIcon[i].gameObject.SetActive(true);
-                UnlockListIcon[i].sprite = temoIcon;
+                UnlockListIcon[i].sprite = icon;
                 number++;
             }
         }
@@ -303,9 +303,9 @@ public class UIWinPanel : MonoBehaviour
             number = 9;
             for (int i = 0; i < index; i++)
             {
-                Sprite temoIcon = Resources.Load<Sprite>("Skill/" + number);
+                Sprite icon = Resources.Load<Sprite>("Skill/" + number);
                 UnlockListIcon[i].gameObject.SetActive(true);
-                UnlockListIcon[i].sprite = temoIcon;
+                UnlockListIcon[i].sprite = icon;
                 number++;
             }
         }
@@ -314,9 +314,9 @@ public class UIWinPanel : MonoBehaviour
             number = 10;
             for (int i = 0; i < index; i++)
             {
-                Sprite temoIcon = Resources.Load<Sprite>("Skill/" + number);
+                Sprite icon = Resources.Load<Sprite>("Skill/" + number);
                 UnlockListIcon[i].gameObject.SetActive(true);
-                UnlockListIcon[i].sprite = temoIcon;
+                UnlockListIcon[i].sprite = icon;
                 number++;
             }
         }
@@ -325,9 +325,9 @@ public class UIWinPanel : MonoBehaviour
             number = 12;
             for (int i = 0; i < index; i++)
             {
-                Sprite temoIcon = Resources.Load<Sprite>("Skill/" + number);
+                Sprite icon = Resources.Load<Sprite>("Skill/" + number);
                 UnlockListIcon[i].gameObject.SetActive(true);
-                UnlockListIcon[i].sprite = temoIcon;
+                UnlockListIcon[i].sprite = icon;
                 number++;
             }
         }
