@@ -135,7 +135,7 @@ public class AntitankGrenadeSkill : MonoBehaviour
         {
             addValue = 0;
         }
-        return (float)Mathf.Atan(stopPos.x / stopPos.z) * Mathf.Rad2Deg + addValue;
+        return Mathf.Atan(stopPos.x / stopPos.z) * Mathf.Rad2Deg + addValue;
     }
 
     private void SetNextStep()
@@ -152,7 +152,7 @@ public class AntitankGrenadeSkill : MonoBehaviour
         // Calculating y pos
         float k = -1f;
         float b = _totalDistance;
-        float index = (float)_totalDistance / 2;
+        float index = _totalDistance / 2;
         float a = 1 / (-index * (index - _totalDistance) / height);
 
         float d = _curDistance / _totalDistance;

@@ -274,7 +274,7 @@ public class BattleController : MonoBehaviour
 
     public void LoadAntitankGrenade()
     {
-        GameObject mine = GameObject.Instantiate(Resources.Load<GameObject>("Skill/ButClick/AntitankGrenade"));
+        GameObject.Instantiate(Resources.Load<GameObject>("Skill/ButClick/AntitankGrenade"));
         // Only counts spawned grenades; the grenade is not placed or parented here.
         AntitankGrenadeNum++;
     }
@@ -344,7 +344,7 @@ public class BattleController : MonoBehaviour
             }
             // Splits the remaining seconds into h/m/s, e.g. 3725 -> 1 h 2 min 5 s.
             hour = (int)(timeSpend / 3600);
-            minute = (int)(((int)timeSpend - hour * 3600) / 60);
+            minute = ((int)timeSpend - hour * 3600) / 60;
             second = (int)timeSpend - hour * 3600 - minute * 60;
             PlayeData.SetTimeTaskCountDown(timeSpend);
         }
@@ -396,11 +396,9 @@ public class BattleController : MonoBehaviour
         int[] taskData= PlayeData.GetTaskTargetData();
         if (Type == 0)
         {
-            int TaskTarget0 = taskData[0];
-            TaskTarget0 += 1;
             if (taskData[0] != 999999)
             {
-                taskData[0] = TaskTarget0;
+                taskData[0] += 1;
             }
             if (taskData[6] != 999999)
             {
@@ -409,21 +407,17 @@ public class BattleController : MonoBehaviour
         }
         else if (Type == 1)
         {
-            int TaskTarget1 = taskData[1];
-            TaskTarget1 += 1;
             if (taskData[1] != 999999)
             {
-                taskData[1] = TaskTarget1;
+                taskData[1] += 1;
             }
 
         }
         else if (Type == 2)
         {
-            int TaskTarget2 = taskData[2];
-            TaskTarget2 += 1;
             if (taskData[2] != 999999)
             {
-                taskData[2] = TaskTarget2;
+                taskData[2] += 1;
             } 
             if (taskData[4] != 999999)
             {
@@ -432,11 +426,9 @@ public class BattleController : MonoBehaviour
         }
         else if(Type==3)
         {
-            int TaskTarget3 = taskData[3];
-            TaskTarget3 += 1;
             if (taskData[3] != 999999)
             {
-                taskData[3] = TaskTarget3;
+                taskData[3] += 1;
             }
             if (taskData[5] != 999999)
             {
@@ -445,11 +437,9 @@ public class BattleController : MonoBehaviour
         }
         else if (Type == 7)
         {
-            int TaskTarget3 = taskData[7];
-            TaskTarget3 +=  GoldNum;
             if (taskData[7] != 999999)
             {
-                taskData[7] = TaskTarget3;
+                taskData[7] += GoldNum;
             }
         }
 

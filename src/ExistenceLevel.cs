@@ -194,8 +194,7 @@ public class ExistenceLevel : MonoBehaviour
         UIManger._instance.SkillPanel.SetActive(false);
         BattleController._instance.IsWin = true;
         CameraShareScript.State = 4;
-        int num = UnityEngine.Random.Range(4, 7);
-        BattleController._instance.DanceNum = num;
+        BattleController._instance.DanceNum = UnityEngine.Random.Range(4, 7);
         ExistenceIndex = 1;
         if (PlayeData.GetLevel() >= 41)
         {

@@ -118,8 +118,7 @@ public class LevelControl : MonoBehaviour
         UIManger._instance.BattlePanel.SetActive(false);
         BattleController._instance.IsWin = true;
         CameraShareScript.State = 4;
-        int num = UnityEngine.Random.Range(4, 7);
-        BattleController._instance.DanceNum = num;
+        BattleController._instance.DanceNum = UnityEngine.Random.Range(4, 7);
         IsLoadBoss = true;
         if (PlayeData.GetLevel() == 41)
         {

@@ -57,7 +57,6 @@ public class LevelDisplay : MonoBehaviour
             imageName = "0";
         }
             
-        Sprite LoadSprite = Resources.Load<Sprite>("UI/Main/" + imageName);
-        gameObject.GetComponent<Image>().sprite = LoadSprite;
+        gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Main/" + imageName);
     }
 }

@@ -242,13 +242,11 @@ public class MasterBoss : MonoBehaviour
         BattleController._instance.IsWin = true;
 
         CameraShareScript.State = 4;
-        int Num = Random.Range(4, 7);
-        BattleController._instance.DanceNum = Num;
+        BattleController._instance.DanceNum = Random.Range(4, 7);
 
         if (PlayeData.GetLevel()>=41)
         {
-            var Num1 = PlayeData.GetExistenceNum() ;
-            PlayeData.SetExistenceNum(Num1 + 1);
+            PlayeData.SetExistenceNum(PlayeData.GetExistenceNum() + 1);
         }
 
  

@@ -20,7 +20,6 @@ public class PetMove : MonoBehaviour
     {
         if (player != null)
         {
-            float distance = Vector3.Distance(player.position, transform.position);
             PetSmoothFollow();
             transform.LookAt(player.position);
         }

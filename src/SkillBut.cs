@@ -55,12 +55,10 @@ public class SkillBut : MonoBehaviour
     /// </summary>
     void LoadSkillIntroduce(int index)
     {
-        Sprite g = Resources.Load<Sprite>("Skill/Introduce/" + index);
-        Introduce.sprite = g;
+        Introduce.sprite = Resources.Load<Sprite>("Skill/Introduce/" + index);
     }
     void OnSelect(int index)
     {
-        Sprite g = Resources.Load<Sprite>("Skill/ButClick/" + index);
-        transform.GetChild(0).GetComponent<Image>().sprite = g;
+        transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Skill/ButClick/" + index);
     }
 }

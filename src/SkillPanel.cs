@@ -117,8 +117,7 @@ public class SkillPanel : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             index = Random.Range(0, Nums.Count);
-            Sprite g = Resources.Load<Sprite>("Skill/" + Nums[index]);
-            SkillBut[i].image.sprite = g;
+            SkillBut[i].image.sprite = Resources.Load<Sprite>("Skill/" + Nums[index]);
             SkillBut[i].GetComponent<SkillBut>().SkillID = Nums[index];
             Nums.Remove(Nums[index]);
 
@@ -162,7 +161,7 @@ public class SkillPanel : MonoBehaviour
     void LoadUAV()
     {
         //在角色上面添加
-        GameObject g = Instantiate(Resources.Load<GameObject>("Skill/ButClick/UAV"));
+        Instantiate(Resources.Load<GameObject>("Skill/ButClick/UAV"));
     }
     /// <summary>
     /// 地雷加载

@@ -184,8 +184,7 @@ public class UIMainPanel : MonoBehaviour {
         string item = LevelDisplay[PlayeData.GetLevelDisplayIndex ()];
            for(int i = 0; i < item.Length; i ++)
         {
-            char tem = item[i];
-            DisplayList.Add(tem.ToString());
+            DisplayList.Add(item[i].ToString());
         }
         DisplayList.Reverse();
         Debug.Log(PlayeData.GetLevel());
@@ -251,8 +250,7 @@ public class UIMainPanel : MonoBehaviour {
         {
             ChapterNum = 7;
         }
-        Sprite a = Resources.Load<Sprite>("UI/Main/LevelDisplay/" + ChapterNum + "");
-        LevelDisplayIcon.sprite = a;
+        LevelDisplayIcon.sprite = Resources.Load<Sprite>("UI/Main/LevelDisplay/" + ChapterNum + "");
     }
 
     /// <summary>

@@ -163,7 +163,7 @@ public class UIWinPanel : MonoBehaviour
     /// </summary>
     public void OnVideo()
     {
-        Demo.TopOnManager.Instance.showVideo(new vidoeScenes.CallBackHandler(OnVideoCallBack));
+        Demo.TopOnManager.Instance.showVideo(OnVideoCallBack);
     }
     private void OnVideoCallBack() { 
         if (RewardLevel.IsRewardLevel)
