@@ -322,8 +322,8 @@ public class BattleController : MonoBehaviour
     /// </summary>
     public void ResetTimeTask()
     {
-        PlayerPrefs.DeleteKey("TimeTaskNowData");
-        PlayerPrefs.DeleteKey("TimeTaskCountDownData");
+        PlayerPrefs.DeleteKey(PlayeData.TimeTaskNowData);
+        PlayerPrefs.DeleteKey(PlayeData.TimeTaskCountDown);
         PlayeData.SetTimeTaskCountDown(TaskTimeSpend);
         Task_IntervalTime = 0;
     }

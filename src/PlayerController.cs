@@ -98,9 +98,9 @@ public class PlayerController : MonoBehaviour
                 var lookTarget = AttackTarget.position;
                 lookTarget.y = transform.position.y;
                 transform.LookAt(lookTarget);
-                if (ArmsType <= 4)
+                if (ArmsType <= (int)ArmsName.GunPao)
                 {
-                    if (ArmsType == 2 || ArmsType == 3 ||ArmsType ==4)
+                    if (ArmsType == (int)ArmsName.ChongFeng || ArmsType == (int)ArmsName.ShotGun ||ArmsType == (int)ArmsName.GunPao)
                     {
                         AttackSpace -= Time.deltaTime;
                         if (AttackSpace <= 0)
@@ -160,9 +160,9 @@ public class PlayerController : MonoBehaviour
                     var lookTarget = AttackTarget.position;
                     lookTarget.y = transform.position.y;
                     transform.LookAt(lookTarget);
-                    if (ArmsType <= 4)
+                    if (ArmsType <= (int)ArmsName.GunPao)
                     {
-                        if (ArmsType == 2 || ArmsType == 3||ArmsType ==4)
+                        if (ArmsType == (int)ArmsName.ChongFeng || ArmsType == (int)ArmsName.ShotGun||ArmsType == (int)ArmsName.GunPao)
                         {
                             AttackSpace -= Time.deltaTime;
                             if (AttackSpace <= 0)
@@ -344,20 +344,20 @@ public class PlayerController : MonoBehaviour
     {
         if (AttackTarget != null)
         {
-            if (ArmsType == 3)
+            if (ArmsType == (int)ArmsName.ShotGun)
             {
                 Audio = PoolControl.Instance.Spawn("Audio/AttackAudio", Dor);
                 Audio.GetComponent<AttackAudio>().AudioType = ArmsType;
                 AttackSpace = 2f;
                 ShotgunAttack();
             }
-            else if (ArmsType == 4)
+            else if (ArmsType == (int)ArmsName.GunPao)
             {
                 AudioManager._instance.PlayRocketLauncherAudioClick();
                 AttackSpace = 2f;
                 RocketGunAttack();
             }
-            else if (ArmsType == 2)
+            else if (ArmsType == (int)ArmsName.ChongFeng)
             {
                 Audio = PoolControl.Instance.Spawn("Audio/AttackAudio", Dor);
                 Audio.GetComponent<AttackAudio>().AudioType = ArmsType;
@@ -369,9 +369,9 @@ public class PlayerController : MonoBehaviour
                 Bullet.GetComponent<BulletController>().Target = AttackTarget;
                 Bullet.GetComponent<BulletController>().BulletType = ArmsType;
             }
-            else if (ArmsType == 0 || ArmsType == 1)
+            else if (ArmsType == (int)ArmsName.PuTong || ArmsType == (int)ArmsName.BoLang)
             {
-                if (ArmsType == 0)
+                if (ArmsType == (int)ArmsName.PuTong)
                 {
                     Audio = PoolControl.Instance.Spawn("Audio/AttackAudio", Dor);
                     Audio.GetComponent<AttackAudio>().AudioType = ArmsType;
@@ -452,19 +452,19 @@ public class PlayerController : MonoBehaviour
     public void SwitchArms()
     {
         //设置枪支的攻击距离
-        if (ArmsType==2)
+        if (ArmsType== (int)ArmsName.ChongFeng)
         {
             AttackNumber = 20;   
         }
-        else if (ArmsType ==1||ArmsType==4)
+        else if (ArmsType == (int)ArmsName.BoLang||ArmsType== (int)ArmsName.GunPao)
         {
             AttackNumber = 12;
         }
-        else if (ArmsType ==3)
+        else if (ArmsType == (int)ArmsName.ShotGun)
         {
             AttackNumber = 10;
         }
-        else if (ArmsType==0)
+        else if (ArmsType== (int)ArmsName.PuTong)
         {
             AttackNumber = 8;
         }
@@ -491,15 +491,15 @@ public class PlayerController : MonoBehaviour
     //切换待机动作
     private void SwitchIdleAnimator()
     {
-        if (ArmsType==0)
+        if (ArmsType== (int)ArmsName.PuTong)
         {
             animator.SetInteger("State",0);
         }
-        else if (ArmsType==1|| ArmsType==2 || ArmsType==3)
+        else if (ArmsType== (int)ArmsName.BoLang|| ArmsType== (int)ArmsName.ChongFeng || ArmsType== (int)ArmsName.ShotGun)
         {
             animator.SetInteger("State",8);
         }
-        else if (ArmsType == 4)
+        else if (ArmsType == (int)ArmsName.GunPao)
         {
             animator.SetInteger("State",9);
         }
@@ -508,15 +508,15 @@ public class PlayerController : MonoBehaviour
     //切换行走动作
     private void SwitchRunAnimator()
     {
-        if (ArmsType==0)
+        if (ArmsType== (int)ArmsName.PuTong)
         {
             animator.SetInteger("State",1);
         }
-        else if (ArmsType==1|| ArmsType==2 || ArmsType==3)
+        else if (ArmsType== (int)ArmsName.BoLang|| ArmsType== (int)ArmsName.ChongFeng || ArmsType== (int)ArmsName.ShotGun)
         {
             animator.SetInteger("State",10);
         }
-        else if (ArmsType == 4)
+        else if (ArmsType == (int)ArmsName.GunPao)
         {
             animator.SetInteger("State",11);
         }
@@ -525,19 +525,19 @@ public class PlayerController : MonoBehaviour
     //切换攻击动作
     private void SwitchAttackAnimator()
     {
-        if (ArmsType==0)
+        if (ArmsType== (int)ArmsName.PuTong)
         {
             animator.SetInteger("State",2);
         }
-        else if (ArmsType==1)
+        else if (ArmsType== (int)ArmsName.BoLang)
         {
             animator.SetInteger("State",12);
         }
-        else if ( ArmsType==2 || ArmsType==3)
+        else if ( ArmsType== (int)ArmsName.ChongFeng || ArmsType== (int)ArmsName.ShotGun)
         {
             animator.SetInteger("State",16);
         }
-        else if (ArmsType == 4)
+        else if (ArmsType == (int)ArmsName.GunPao)
         {
             animator.SetInteger("State",13);
         }
@@ -547,22 +547,22 @@ public class PlayerController : MonoBehaviour
     private void SwitchRunAttackAnimator()
     {
        
-        if (ArmsType==0)
+        if (ArmsType== (int)ArmsName.PuTong)
         {
             animator.SetInteger("State",7);
         }
-        else if ( ArmsType==1 || ArmsType==2 || ArmsType==3)
+        else if ( ArmsType== (int)ArmsName.BoLang || ArmsType== (int)ArmsName.ChongFeng || ArmsType== (int)ArmsName.ShotGun)
         {
            
             switch (ArmsType)
             {
-                case 1:
+                case (int)ArmsName.BoLang:
                     animator.SetInteger("State",14);
                     break;
-                case 2:
+                case (int)ArmsName.ChongFeng:
                     animator.SetInteger("State",14);
                     break;
-                case 3:
+                case (int)ArmsName.ShotGun:
                     animator.SetInteger("State",14);
                     break;
             }
@@ -570,7 +570,7 @@ public class PlayerController : MonoBehaviour
            
           
         }
-        else if (ArmsType == 4)
+        else if (ArmsType == (int)ArmsName.GunPao)
         {
             animator.SetInteger("State",15);
         }

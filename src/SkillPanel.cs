@@ -180,7 +180,7 @@ public class SkillPanel : MonoBehaviour
             //人员按照顺序进行补缺
             for (int i = 0; i < BattleController._instance.TeammateList.Count; i++)
             {
-                if (BattleController._instance.TeammateList[i].GetComponent<Teammate>().ArmsType == 0)
+                if (BattleController._instance.TeammateList[i].GetComponent<Teammate>().ArmsType == (int)ArmsName.PuTong)
                 {
                     BattleController._instance.TeammateList[i].GetComponent<Teammate>().ArmsType = SkillId + 1;
                     ChoiceTime = 1;
@@ -190,7 +190,7 @@ public class SkillPanel : MonoBehaviour
                 }
             }
             //如果人员技能都使用的情况下，开始选择角色
-            if (BattleController._instance.m_Player.GetComponent<PlayerController>().ArmsType == 0)
+            if (BattleController._instance.m_Player.GetComponent<PlayerController>().ArmsType == (int)ArmsName.PuTong)
             {
                 BattleController._instance.m_Player.GetComponent<PlayerController>().ArmsType = SkillId + 1;
                 ChoiceTime = 1;

@@ -582,18 +582,18 @@ public class Teammate : MonoBehaviour
     /// </summary>
     public void SwitchArms()
     {
-        if(ArmsType == 2)
+        if(ArmsType == (int)ArmsName.ChongFeng)
         {
             AttackNumber = 20;
-        }else if(ArmsType==1 || ArmsType == 4)
+        }else if(ArmsType== (int)ArmsName.BoLang || ArmsType == (int)ArmsName.GunPao)
         {
             AttackNumber = 12;
         }
-        else if (ArmsType == 3)
+        else if (ArmsType == (int)ArmsName.ShotGun)
         {
             AttackNumber = 10;
         }
-        else if (ArmsType == 0)
+        else if (ArmsType == (int)ArmsName.PuTong)
         {
             AttackNumber = 8;
         }
