@@ -28,7 +28,7 @@ public class LevelControl : MonoBehaviour
     void Start()
     {
         moveJoystick = ETCInput.GetControlJoystick("moveJoystick");
-        StartCoroutine(StartXunl());
+        StartCoroutine(StartScan());
         BattleController._instance.EnemyList.Clear();
         foreach (Transform item in EnemyObj)
         {
@@ -130,7 +130,7 @@ public class LevelControl : MonoBehaviour
         }
     }
 
-    private IEnumerator StartXunl()
+    private IEnumerator StartScan()
     {
         foreach (var progress in AstarPath.active.ScanAsync())
         {
