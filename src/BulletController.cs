@@ -165,13 +165,13 @@ public class BulletController : MonoBehaviour, IControl
                     {
                         if (BattleController._instance.IsRewardLevel)
                         {
-                            Vector3 der= new Vector3(Target.position.x, 2.6f, Target.position.z);
-                            transform.position = Vector3.MoveTowards(transform.position, der, Time.deltaTime * Speed);
+                            Vector3 targetPos = new Vector3(Target.position.x, 2.6f, Target.position.z);
+                            transform.position = Vector3.MoveTowards(transform.position, targetPos, Time.deltaTime * Speed);
                         }
                         else
                         {
-                            Vector3 der = new Vector3(Target.position.x, transform.position.y, Target.position.z);
-                            transform.position = Vector3.MoveTowards(transform.position, der, Time.deltaTime * Speed);
+                            Vector3 targetPos = new Vector3(Target.position.x, transform.position.y, Target.position.z);
+                            transform.position = Vector3.MoveTowards(transform.position, targetPos, Time.deltaTime * Speed);
                         }                      
                     }
                 }

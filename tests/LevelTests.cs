@@ -1,4 +1,4 @@
-/// <summary>Jobs 3 and 4: playing a main-line level, winning and losing.</summary>
+/// <summary>Playing a main-line level, winning and losing.</summary>
 public class LevelTests
 {
     private const string Level2 = "Level=i:2;NextLevelNum=i:6;NoviceGuide=i:3;Gold=i:1000";

@@ -1,4 +1,4 @@
-/// <summary>Job 2: upgrades, recruits and the videos on the main panel.</summary>
+/// <summary>Upgrades, recruits and the videos on the main panel.</summary>
 public class MainPanelTests
 {
     private const string Save = "Level=i:2;NextLevelNum=i:6;NoviceGuide=i:3;";
